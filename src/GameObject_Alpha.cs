@@ -1,0 +1,67 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Fades a UIPanel in from 0.1, blinks it for about 3 s of game-speed time, then fades it to 0 and
+/// turns the object off.
+/// </summary>
+public class GameObject_Alpha : MonoBehaviour {
+
+    UIPanel _panel;
+    public float duration;
+    float From;
+    float to;
+
+    void Awake()
+    {
+        _panel = GetComponent<UIPanel>();
+    }
+
+    void OnEnable()
+    {
+        From = 0.1f;
+        to = 1f;
+
+        _panel.alpha = From ;
+        StartCoroutine(E_TweenAlpha());
+    }
+
+    IEnumerator E_TweenAlpha()
+    {
+        float rateTime = 0;
+        bool isActive = false;
+        bool istoggle = false;
+
+        while(isActive.Equals(false))
+        {
+            rateTime += Time.deltaTime * Singleton<GameManager>.Instance.GameSpeed;
+
+            // Leaving play ends the loop on this frame, so the object turns off without the
+            // fade-out.
+            if (Singleton<GameManager>.Instance.isPlay == false) { isActive = true; }
+
+            if (rateTime <= 3f)
+            {
+                // The direction flips each frame while alpha is below 1, so the panel climbs to 1
+                // and then flickers there, not a full blink.
+                if (istoggle){
+                    _panel.alpha += 1f * Time.deltaTime;
+                }
+                else{ _panel.alpha -= 1f * Time.deltaTime; }
+
+                if (_panel.alpha >= to) { istoggle = false; }
+                else { istoggle = true; }
+
+            }
+            else
+            {
+                _panel.alpha -= 1f * Time.deltaTime;
+                if (_panel.alpha <= 0) { isActive = true; }
+            }
+
+            yield return null;
+        }//while end
+
+        gameObject.SetActive(false);
+    }
+}
