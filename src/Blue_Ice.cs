@@ -13,6 +13,7 @@ public class Blue_Ice : Skill {
     void OnEnable()
     {
         _col.enabled = true;
+        StartCoroutine(E_ColSize());
 		Singleton<GameManager>.Instance.SoundManager.EffefctSound(_audioSource, Singleton<GameManager>.Instance.SoundManager.Blue, 0.6f);
 
     }

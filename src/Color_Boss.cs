@@ -11,7 +11,7 @@ public class Color_Boss : ColorNode
     public UISprite _sprite;
     [SerializeField]
     public List<Color_Center> ColorCenters = new List<Color_Center>();
-    public List<ColorSoldier> ColorSoldiers = new List<ColorSoldier>();
+    public List<Color_Soldier> ColorSoldiers = new List<Color_Soldier>();
 
     public GameObject Ice_obj;
     public GameObject Red_Obj;

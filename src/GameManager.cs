@@ -18,7 +18,8 @@ public class GameManager : Singleton<GameManager>
         green,
         blue,
         purple,
-        orange
+        orange,
+        black
     }
     public GameObject soldierColor;
     public GameObject EnemyColor;
@@ -761,8 +762,8 @@ public class GameManager : Singleton<GameManager>
     #region 그외 기타
     public IEnumerator GetMoney()
     {
-        // Reward is wave × 100, for example wave 7 gives 700. The booster share is 10% (70) and is
-        // only passed to the clear display; it is not added to money here.
+        // Reward is wave × 100, for example wave 7 gives 700. The booster share is 10% (70); it is
+        // shown on the clear display and added to money with the reward.
         int _money = Singleton<GameManager>.Instance.wave * 100;
         int booster = 0;
         if (SL._isCoinBooster)
@@ -773,7 +774,7 @@ public class GameManager : Singleton<GameManager>
         _uiRoot.GameCleareActive(_money, booster);
 
         ClearCoinEffect(_money);
-        CoinNumberPulsStart(_money);
+        CoinNumberPulsStart(_money + booster);
 
         _uiRoot.UpgradeCheck();
         Singleton<GameManager>.Instance.SoundManager.Play(Singleton<GameManager>.Instance.SoundManager.ui_getcoin, 0.7f);

@@ -474,6 +474,10 @@ public class PlayerManager : MonoBehaviour
 	/// </summary>
 	public void PlayerSetting()
 	{
+		myPlayerSlots[0].SetPlayer(GameManager.BulletColor.red);
+		myPlayerSlots[1].SetPlayer(GameManager.BulletColor.yellow);
+		myPlayerSlots[2].SetPlayer(GameManager.BulletColor.green);
+		myPlayerSlots[3].SetPlayer(GameManager.BulletColor.blue);
 	}
 
 	/// <summary>
