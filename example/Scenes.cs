@@ -47,7 +47,7 @@ public static class Scenes
         { typeof(PreciseLocaleText), new[] { typeof(UnityEngine.UI.Text) } },
         { typeof(SearChingBox), new[] { typeof(BoxCollider2D) } },
         { typeof(SoldierColor), new[] { typeof(UISprite), typeof(Rigidbody2D), typeof(CircleCollider2D) } },
-        { typeof(StraightAttack), new[] { typeof(UISprite), typeof(CircleCollider2D) } },
+        { typeof(StraightAttack), new[] { typeof(UISprite), typeof(CircleCollider2D), typeof(TweenAlpha) } },
         { typeof(GreenZone), new[] { typeof(CircleCollider2D) } },
         { typeof(Player), new[] { typeof(UISprite), typeof(ShakeEvent), typeof(CircleCollider2D) } },
     };
@@ -58,6 +58,7 @@ public static class Scenes
         "LoadingObj", "RecommendObj", "QuitObj", "windowsObj", "_PauseObj", "GamePauseObj", "GamePlayPaues",
         "GameUnPlayPaues", "GameOverObj", "GameClearObj", "howtoPlayObj", "ColorExplainObj", "ShopObj", "devInfo",
         "HealingObj", "RandomBoxObj", "OneMoreChance", "bossEffect", "nerfObj", "SorketGridObj", "banner",
+        "main_stage1", "main_stage2", "main_stage3",
     };
 
     /// <summary>Components the scripts read from the object a field names (field.GetComponent in their code).</summary>
@@ -73,7 +74,8 @@ public static class Scenes
         { "bossProgressBar", new[] { typeof(TweenAlpha) } },
         { "devInfo", new[] { typeof(TweenAlpha) } },
         { "explain", new[] { typeof(TweenScale) } },
-        { "get_sorket", new[] { typeof(TweenScale), typeof(TweenPosition) } },
+        { "get_sorket", new[] { typeof(TweenScale), typeof(TweenPosition), typeof(GetSorKetMove) } },
+        { "WarningObj", new[] { typeof(GameObject_Alpha) } },
     };
 
     public static void Register()
@@ -144,6 +146,7 @@ public static class Scenes
         BuildSpawners(em.transform);
         BuildUpgradeButtons(ui, root);
         BuildPrefabs(gm);
+        em._Ec = gm.EnemyColor.GetComponent<EnemyColor>(); // an unused prefab reference, not a live enemy in the scene
         windows.SorketViewList = SorketViews(Obj("SorketViews", windows.transform).transform);
         ui.SorketViewList = SorketViews(Obj("SorketViews", ui.transform).transform);
         ui.SorketViewList.Insert(0, SorketViews(ui.SorketViewList[0].transform.parent, GameManager.BulletColor.none)[0]);
@@ -153,6 +156,13 @@ public static class Scenes
         ui.GameOverObj = Dialog("GameOverObj", ui.transform, typeof(GameOver));
         ui.GameClearObj = Dialog("GameClearObj", ui.transform, typeof(GameClear), typeof(TweenAlpha));
         ui.gameClear_sc = ui.GameClearObj.GetComponent<GameClear>();
+        Transform devInfo = ui.GameOverObj.GetComponent<GameOver>().devInfo.transform;
+        Add<FPSDisplay>(Obj("FPSDisplay", devInfo));
+        Add<PreciseLocaleText>(Obj("PreciseLocaleText", devInfo));
+        ui.color_Explain = Add<ColorExplain>(Obj("color_Explain", ui.transform));
+        ui.ColorExplain = ui.color_Explain.gameObject;
+        windows._BestScore = Add<TweenAlpha>(Obj("bestScore", windows.transform));
+        windows.bestScore = Add<UILabel>(windows._BestScore.gameObject);
         Fill(ui);
         gm._GameOverObj = ui.GameOverObj;
         gm.GameClrearObj = ui.GameClearObj;
@@ -162,6 +172,13 @@ public static class Scenes
         (shared[typeof(BattleAction)] as BattleAction)._TopLayer = gm._TopLayer;
         foreach (Component c in shared.Values.ToList())
             Fill(c);
+        Under(ui, "GamePauseObj", "GamePlayPaues", "GameUnPlayPaues");
+        Under(ui, "GamePlayPaues", "bgmToggleOn", "bgmToggleOff", "effectSoundToggleOn", "effectSoundToggleOff");
+        Under(ui, "GameUnPlayPaues", "bgmUnToggleOn", "bgmUnToggleOff", "effectSoundUnToggleOn", "effectSoundUnToggleOff");
+        Under(ui, "howtoPlayObj", "hotTp", "howtoCancle");
+        Under(ui, "fingerObj", "fingerSprite", "finger_1", "finger_2");
+        Under(windows, "ShopObj", "_shopTp", "_StoreCanclePos");
+        Under(windows, "_shopTp", "isnoads", "coinbooster", "hitobj", "upgradepack", "_adsCol", "_coinboosterCol", "_upgradePackadsCol");
         ColorExplain explain = ui.color_Explain;
         explain.Lv_labels = fourColors.Select(c => Add<UILabel>(Obj(c + "_Lv", explain.transform))).ToArray();
         explain.power_labels = fourColors.Select(c => Add<UILabel>(Obj(c + "_power", explain.transform))).ToArray();
@@ -181,18 +198,21 @@ public static class Scenes
         foreach (GameObject hidden in new[] { gm.LoadingObj, gm.RecommendObj, gm.QuitObj, gm.windowsObj, ui.GamePauseObj,
             ui.GameOverObj, ui.GameClearObj, ui.howtoPlayObj, ui.ColorExplainObj, ui.RandomBoxObj, ui.OneMoreChance,
             ui.bossEffect, ui.nerfObj, ui.bossProgressBar.gameObject, ui.fingerObj, ui.finger_1.gameObject,
-            ui.finger_2.gameObject, ui.GameSpeedUp, ui.btn_Pause.gameObject, ui.enemyCount_label.gameObject })
+            ui.finger_2.gameObject, ui.GameSpeedUp, ui.btn_Pause.gameObject, ui.enemyCount_label.gameObject,
+            ui.GameOverObj.GetComponent<GameOver>().devInfo })
             hidden.SetActive(false);
     }
 
-    /// <summary>
-    /// Sixteen slots in a 4 x 4 grid, 110 pixels apart, below the line where enemies turn to their target, each with its unit and the unit's search box,
-    /// and a line between each two neighbours whose collider touches those two slots alone.
-    /// </summary>
     const float step = 110f;
 
+    /// <summary>
+    /// Sixteen slots in a 4 x 4 grid, 110 pixels apart, below the height where enemies turn to their
+    /// target, each with its unit and the unit's search box, and a line between each two neighbours
+    /// whose collider touches those two slots alone.
+    /// </summary>
     static void BuildBoard(PlayerManager pm, ColorBoxActive board)
     {
+        PlayerSlot[] slots = new PlayerSlot[16];
         pm.PlayerParent = board.transform;
         Color_Grid grid = Add<Color_Grid>(board.gameObject);
         pm.color_Grid = grid;
@@ -202,7 +222,7 @@ public static class Scenes
         {
             for (int col = 0; col < 4; col++)
             {
-                PlayerSlot slot = Add<PlayerSlot>(Obj("slot" + (row * 4 + col), board.transform));
+                PlayerSlot slot = slots[row * 4 + col] = Add<PlayerSlot>(Obj("slot" + (row * 4 + col), board.transform));
                 slot.transform.localPosition = new Vector3((col - 1.5f) * step, (1.5f - row) * step, 0f);
                 slot.GetComponent<BoxCollider2D>().size = new Vector2(100f, 100f);
                 slot._panel = slot.GetComponent<UIPanel>();
@@ -227,18 +247,21 @@ public static class Scenes
             for (int col = 0; col < 4; col++)
             {
                 Vector3 at = new Vector3((col - 1.5f) * step, (1.5f - row) * step, 0f);
+                PlayerSlot slot = slots[row * 4 + col];
                 if (col < 3)
-                    lines.Add(Line(board.transform, at + new Vector3(step / 2f, 0f, 0f), 1, new Vector2(100f, 20f)));
+                    lines.Add(Line(board.transform, at + new Vector3(step / 2f, 0f, 0f), 1, new Vector2(100f, 20f), slots[row * 4 + col + 1], slot));
                 if (row < 3)
-                    lines.Add(Line(board.transform, at + new Vector3(0f, -step / 2f, 0f), 0, new Vector2(20f, 100f)));
+                    lines.Add(Line(board.transform, at + new Vector3(0f, -step / 2f, 0f), 0, new Vector2(20f, 100f), slot, slots[row * 4 + col + 4]));
             }
         }
         grid.LineCreates = lines.ToArray();
     }
 
-    static GameObject Line(Transform board, Vector3 at, int direction, Vector2 size)
+    /// <summary>A line between two slots, the upper or right one first, as the line sorts them.</summary>
+    static GameObject Line(Transform board, Vector3 at, int direction, Vector2 size, params PlayerSlot[] ends)
     {
         Color_LineCreate line = Add<Color_LineCreate>(Obj("line", board));
+        line._ps = ends;
         line.transform.localPosition = at;
         line.direction = direction;
         BoxCollider2D box = line.GetComponent<BoxCollider2D>();
@@ -291,6 +314,7 @@ public static class Scenes
             grid.Colors.Add(choise);
         }
         Fill(grid);
+        Add<CreateBox>(grid.CreateObj).BackGround = grid._background;
         grid.gameObject.SetActive(false);
     }
 
@@ -317,7 +341,7 @@ public static class Scenes
         buildingPrefab = true;
         GameObject soldier = Prefab("soldierColor", typeof(SoldierColor));
         soldier.tag = Shared.SoldierColor();
-        soldier.GetComponent<CircleCollider2D>().isTrigger = true;
+        soldier.GetComponent<CircleCollider2D>().isTrigger = false; // solid: Enemy_col's range finds it, it hits by nearness (E_Move)
         soldier.GetComponent<CircleCollider2D>().radius = 10f;
         Child(soldier, "range", typeof(SoldierColor_Col), typeof(CircleCollider2D)).GetComponent<CircleCollider2D>().radius = 60f;
         gm.soldierColor = soldier;
@@ -342,9 +366,11 @@ public static class Scenes
         gm._Lightning = Prefab("_Lightning", typeof(Lightning));
         gm._LineObj = Prefab("_LineObj", typeof(UISprite));
         gm._DeadEffect = Prefab("_DeadEffect", typeof(EffectSpriteAnim));
-        gm._Critical = Prefab("_Critical", typeof(GameObect_ActiveTime), typeof(UISprite));
+        gm._Critical = Prefab("_Critical", typeof(GameObect_ActiveTime), typeof(OnceDestroyEffect), typeof(UISprite));
+        gm._Critical.GetComponent<GameObect_ActiveTime>().Time = 0.5f;
+        gm._Critical.GetComponent<OnceDestroyEffect>().lifeTime = 1f;
         gm._RedZone = Prefab("_RedZone", typeof(EnemySoul), typeof(UISprite), typeof(CircleCollider2D));
-        gm._LightningSolo = Prefab("_LightningSolo", typeof(Lightning), typeof(AudioSource));
+        gm._LightningSolo = Prefab("_LightningSolo", typeof(EffectSpriteAnim), typeof(AudioSource)); // pooled, so it turns off, not Lightning's Destroy
         gm._GreenZone = Prefab("_GreenZone", typeof(GreenZone));
         gm._RedExplosionObj = SkillPrefab("_RedExplosionObj", GameManager.BulletColor.red, typeof(Skill));
         gm._YellowLightingObj = SkillPrefab("_YellowLightingObj", GameManager.BulletColor.yellow, typeof(Skill));
@@ -360,6 +386,32 @@ public static class Scenes
         battle._Explosion = gm._Explosion;
         battle._Lightning = gm._Lightning;
         battle._Straight = Prefab("_Straight", typeof(StraightAttack));
+        battle._Straight.GetComponent<StraightAttack>().lifeTime = 0.5f;
+
+        // Parts that nothing in the files creates stand as assets, put together as their fields want.
+        Color_Boss boss = Prefab("Color_Boss", typeof(Color_Boss)).GetComponent<Color_Boss>();
+        Add(boss.Ice_obj, typeof(Boss_Ice));
+        Add(boss.Red_Obj, typeof(Boss_red));
+        Add(boss.Yellow_obj, typeof(Boss_Yellow));
+        Fill(boss.Ice_obj.GetComponent<Boss_Ice>());
+        boss.BossCircle = Child(boss.gameObject, "BossCircle", typeof(Color_BossCircle)).GetComponent<Color_BossCircle>();
+        for (int i = 0; i < 3; i++)
+            Child(boss.BossCircle.gameObject, "circle" + i, typeof(UISprite), typeof(TweenAlpha));
+        boss.ColorCenters.Add(Child(boss.gameObject, "center", typeof(Color_Center)).GetComponent<Color_Center>());
+        boss.ColorSoldiers.Add(Child(boss.gameObject, "soldier", typeof(Color_Soldier)).GetComponent<Color_Soldier>());
+        boss.Ice_obj.SetActive(false);
+        boss.Red_Obj.SetActive(false);
+        gm._enemySoulObj.GetComponent<EnemySoul>().TargetTrans = boss;
+        EnemyShip ship = Add<EnemyShip>(Obj("EnemyShip", prefabs));
+        ship.coolTime = 1f;
+        ship.speed = 0.1f;
+        Add<EnemyBoss>(Obj("EnemyBoss", prefabs));
+        Prefab("NormalCircle", typeof(NormalCircle));
+        Prefab("DrawLineRenderer", typeof(DrawLineRenderer));
+        Prefab("LineRendererDottedLIne", typeof(LineRendererDottedLIne)).GetComponent<LineRendererDottedLIne>().positions = new List<Vector2> { Vector2.zero, new Vector2(100f, 0f) };
+        // Sprite animations get frames, so the effects that wait for the last one end.
+        foreach (UI2DSpriteAnimation anim in prefabs.GetComponentsInChildren<UI2DSpriteAnimation>(true))
+            anim.frames = Enumerable.Range(1, 8).Select(i => "frame" + i).ToArray();
         buildingPrefab = false;
     }
 
@@ -373,6 +425,20 @@ public static class Scenes
         foreach (Type t in types)
             Fill(obj.GetComponent(t));
         return obj;
+    }
+
+    /// <summary>Puts the objects that a script's fields name under the object its field `parent` names, as they sit in the scene.</summary>
+    static void Under(Component c, string parent, params string[] children)
+    {
+        Transform to = Part(c, parent).transform;
+        foreach (string child in children)
+            Part(c, child).transform.parent = to;
+    }
+
+    static GameObject Part(Component c, string field)
+    {
+        object value = c.GetType().GetField(field).GetValue(c);
+        return value as GameObject ?? (value as Component).gameObject;
     }
 
     static GameObject SkillPrefab(string name, GameManager.BulletColor color, Type type)

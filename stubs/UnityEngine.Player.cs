@@ -526,6 +526,7 @@ namespace UnityEngine
             GUI.lines.Clear();
             Physics2D.Clear();
             PlayerPrefs.Drop();
+            Social.bests.Clear();
             Random.InitState(0);
         }
     }
