@@ -60,6 +60,7 @@ public class PartsJobTests
         // The pack's levels apply when the game starts over.
         string play = game.Run("MainWindows.GridStart", "wait 1", "UI_root.HowToPlay_Close", "GameManager.GameStart", "ButtonAction.GameGiveUp", "wait 1");
         Assert.Contains("blue/Lv: Lv.5", play);
+        Assert.Contains("blue/needCoin: 150", play);
     }
 
     [Fact]
@@ -94,5 +95,57 @@ public class PartsJobTests
         Assert.Contains("OpenURL: https://play.google.com/store/apps/dev?id=", printed);
         Assert.Contains("OpenURL: market://details?id=com.example.game", printed);
         Assert.Equal(4, printed.Split("OpenURL").Length - 1);
+    }
+
+    [Fact]
+    public void Effects_DamageNumbersDeathEffectsAndCoinsComeAndGo()
+    {
+        using Game game = new Game();
+        game.ToPlayScreen();
+        Transform pools = Game.GM.pool_bundle.transform;
+        string screen = game.Run("GameManager.GameStart", "wait 5");
+        Assert.Contains("_TopLayer/_Damage_Label(Clone): ", screen);
+        Assert.NotEmpty(pools.GetComponentsInChildren<EffectSpriteAnim>());
+        game.Run("wait 4");
+        Assert.NotEmpty(Game.GM._uiRoot.CoinView.GetComponentsInChildren<CoinCreate>());
+        TextWriter old = Console.Error;
+        StringWriter log = new StringWriter();
+        Console.SetError(log);
+        try { screen = game.Run("wait 4"); }
+        finally { Console.SetError(old); }
+        Assert.Contains("IronSource: showInterstitial", log.ToString());
+        Assert.DoesNotContain("_Damage_Label(Clone)", screen);
+        Assert.Empty(pools.GetComponentsInChildren<EffectSpriteAnim>());
+        Assert.Empty(Game.GM._uiRoot.CoinView.GetComponentsInChildren<CoinCreate>());
+    }
+
+    [Fact]
+    public void Upgrade_PriceClimbs100AStepUntilMoneyRunsShort()
+    {
+        using Game game = new Game();
+        game.ToPlayScreen();
+        for (int i = 0; i < 9; i++)
+            game.Run("ButtonAction.ColorUpgrade red");
+        string screen = game.Run("ButtonAction.ColorUpgrade red", "wait 1");
+        Assert.Contains("red/Lv: Lv.10", screen);
+        Assert.Contains("red/needCoin: 1,000", screen);
+        Assert.Contains("prive_label: 500", screen);
+        Assert.True(Game.GM._uiRoot.upgrateBtn[0]._blind.activeSelf);
+        Assert.False(Game.GM._uiRoot.upgrateBtn[1]._blind.activeSelf);
+    }
+
+    [Fact]
+    public void Pool_HandsCopiesRoundAndSkipsABoss()
+    {
+        using Game game = new Game();
+        game.ToPlayScreen();
+        T_ObjPool pool = T_ObjPoolManager.Instance.GetPool(Shared.Enemy());
+        GameObject first = Game.GM.pool_bundle.GetEnemy();
+        first.GetComponent<EnemyColor>().isBoss = true;
+        for (int i = 1; i < pool.poolNum; i++)
+            Assert.NotSame(first, Game.GM.pool_bundle.GetEnemy());
+        GameObject next = Game.GM.pool_bundle.GetEnemy();
+        Assert.NotSame(first, next);
+        Assert.Equal(2, pool.activeCount);
     }
 }

@@ -1,0 +1,179 @@
+using System;
+using System.IO;
+using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using Xunit;
+using BC = GameManager.BulletColor;
+
+/// <summary>Jobs 4, 7, 8, 15, 16, 17, 25 and 26 of JOBS.md: waves, losing, continuing, cure, boxes, bosses, lines and the colour picker.</summary>
+public class PlayJobTests
+{
+    /// <summary>A game on a new save that holds the given keys and values (int or string), taken to the play screen.</summary>
+    static Game Play(params object[] save)
+    {
+        Game game = new Game();
+        for (int i = 0; i < save.Length; i += 2)
+        {
+            if (save[i + 1] is string text)
+                ObscuredPrefs.SetString((string)save[i], text);
+            else
+                ObscuredPrefs.SetInt((string)save[i], (int)save[i + 1]);
+        }
+        game.ToPlayScreen();
+        return game;
+    }
+
+    static GameManager GM => Game.GM;
+
+    /// <summary>Lets game time pass a quarter second at a time until the condition holds (at most the given seconds).</summary>
+    static void WaitUntil(Game game, Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.25f)
+            game.Run("wait 0.25");
+        Assert.True(done());
+    }
+
+    static string[] SocketKeys => new[] { Shared.sorket_red(), Shared.sorket_yellow(), Shared.sorket_green(), Shared.sorket_blue() };
+
+    [Fact]
+    public void PlayWave_CountsDeadOfTotal_RefusesASecondStart_SavesAndReportsANewBest()
+    {
+        using Game game = Play(Shared.BestWave(), 1);
+        string label = game.Run("GameManager.GameStart", "wait 4").Split('\n').Single(l => l.Contains("enemyCount_label"));
+        Assert.Matches(@"enemyCount_label: [1-9]\d*/20$", label);
+        Assert.Contains("_Damage_Label(Clone)", Host.Screen());
+        Assert.Contains(label, game.Run("GameManager.GameStart"));
+        WaitUntil(game, () => !GM.isPlay, 20);
+        Assert.Contains("GameClearObj/Getmoney_label: 200", game.Run("wait 1"));
+        Assert.Equal(2, ObscuredPrefs.GetInt(Shared.Wave_Lv()));
+        Assert.Equal(5200, ObscuredPrefs.GetInt(Shared.Prive()));
+        Assert.Equal(2, ObscuredPrefs.GetInt(Shared.BestWave()));
+        Assert.Equal(GM.PM.LivePlayer(), ObscuredPrefs.GetString(Shared.PlayerNode()).Split('|').Length / 3);
+        TextWriter stdout = Console.Out;
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        game.Run("ButtonAction.LeaderBoard");
+        Console.SetOut(stdout);
+        Assert.Contains(": 2", printed.ToString());
+    }
+
+    [Fact]
+    public void Lose_DeadUnitGoesDark_LastShakes_GameOverShowsWavesAndMoney()
+    {
+        using Game game = Play(Shared.Wave_Lv(), 3, Shared.BestWave(), 7, Shared.Prive(), 1234, Shared.PlayerNode(), "0|red|1|1|yellow|1");
+        Player red = GM.PM.myPlayers[0], yellow = GM.PM.myPlayers[1];
+        game.Run("GameManager.GameStart");
+        WaitUntil(game, () => GM.PM.LivePlayer() < 2, 20);
+        Player dead = red.isLive ? yellow : red;
+        Assert.Equal(Shared.Color_Black(), dead.GetComponent<UISprite>().color);
+        Assert.True(GM._uiRoot.playerDead_alpha.enabled);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<EffectSpriteAnim>());
+        WaitUntil(game, () => GM.isGameOver, 20);
+        Assert.True((red.isLive ? red : yellow)._shake.enabled);
+        string screen = game.Run("wait 2");
+        Assert.Contains("GameOverObj/CurrentWave: 3", screen);
+        Assert.Contains("GameOverObj/BestWave: 7", screen);
+        Assert.Contains("GameOverObj/money: 1,234", screen);
+        game.Run("GameManager.GameStart");
+        Assert.False(GM.isPlay);
+    }
+
+    [Fact]
+    public void Continue_AfterLosing_BringsBackTheWaveStart()
+    {
+        using Game game = Play(Shared.Wave_Lv(), 3, Shared.Prive(), 1234, Shared.Red_Lv(), 4, Shared.PlayerNode(), "5|green|1");
+        game.Run("GameManager.GameStart");
+        WaitUntil(game, () => GM._uiRoot.GameOverObj.activeSelf, 30);
+        string screen = game.Run("ButtonAction.GameADS");
+        Assert.DoesNotContain("[GameOverObj]", screen);
+        Assert.Contains("wave_label: [FFB300FF]WAVE[-] 3", screen);
+        Assert.Contains("prive_label: 1,234", screen);
+        Assert.Equal(4, GM.PM.red_lv);
+        Player unit = GM.PM.myPlayers[5];
+        Assert.True(unit.isLive && unit.myColor == BC.green && unit.hp == 1);
+        Assert.True(GM.PM.PlayerCheck());
+        Assert.True(GM.touchEvent.enabled);
+    }
+
+    [Fact]
+    public void Cure_BringsEveryLiveUnitToFullHpWithTheHealingEffect()
+    {
+        using Game game = Play(Shared.PlayerNode(), "0|red|3|6|blue|7");
+        game.Run("ButtonAction.PlayerCure");
+        Assert.Equal(new[] { 10f, 10f }, GM.PM.myPlayers.Where(p => p.isLive).Select(p => p.hp));
+        Assert.Equal(2, T_ObjPoolManager.Instance.GetPool(Shared.Healing()).GetComponentsInChildren<HealingEffect>().Length);
+    }
+
+    [Fact]
+    public void RandomBox_AfterItsAnimationOneColourGainsStonesShownOnItsSocketView()
+    {
+        using Game game = Play();
+        Assert.Contains("[RandomBox]", game.Run("ButtonAction.RandomBox", "wait 1"));
+        Assert.False(GM.touchEvent.enabled);
+        Assert.DoesNotContain("[RandomBox]", game.Run("wait 4"));
+        int[] stones = SocketKeys.Select(k => ObscuredPrefs.GetInt(k, 0)).ToArray();
+        Assert.Single(stones, s => s > 0);
+        int colour = Array.FindIndex(stones, s => s > 0);
+        Assert.InRange(stones[colour], 1, 3);
+        Assert.Equal(stones[colour].ToString(), GM._uiRoot.SorketViewList[colour + 1].Lv_label.text);
+        Assert.True(GM.touchEvent.enabled);
+    }
+
+    [Fact]
+    public void BossWave_KillingTheBossClearsTheWaveAndOpensABoxByItself()
+    {
+        using Game game = Play(Shared.Wave_Lv(), 10, Shared.sorket_red(), 2000, Shared.sorket_green(), 2000, Shared.sorket_blue(), 2000);
+        game.Run("GameManager.GameStart", "wait 2.5");
+        Assert.True(GM._uiRoot.bossProgressBar.gameObject.activeSelf);
+        game.Run("wait 10.5");
+        Assert.True(GM.EM._enemys.Count > 1); // reinforcements
+        WaitUntil(game, () => GM.wave == 11, 120);
+        Assert.Empty(GM.EM._enemys);
+        Assert.Contains("[RandomBox]", game.Run("wait 1.5"));
+        game.Run("wait 4");
+        Assert.InRange(SocketKeys.Sum(k => ObscuredPrefs.GetInt(k, 0)) - 6000, 1, 5); // a box of 1 to 5 stones
+    }
+
+    [Fact]
+    public void BigWave_BigEnemiesWithBars_AndANerfSlowsOneColour()
+    {
+        using Game game = Play(Shared.Wave_Lv(), 5);
+        string screen = game.Run("GameManager.NerFOn");
+        Assert.Contains("[nerfObj]", screen);
+        Assert.Single(new[] { BC.red, BC.yellow, BC.green, BC.blue }, c => GM.Battle_Action.ColorCoolTime(c) == 10f);
+        game.Run("GameManager.GameStart", "wait 1");
+        Assert.Equal(2, GM.EM._enemys.Count);
+        Assert.All(GM.EM._enemys, e => Assert.True(e.type == 3 && e.Boss.activeSelf && e.progressBar.gameObject.activeInHierarchy));
+    }
+
+    [Fact]
+    public void Lines_ShowTheirGradeOutOfPlay_AndSendDoubleColourSoldiersInPlay()
+    {
+        using Game game = Play(Shared.Wave_Lv(), 6, Shared.Prive(), 100);
+        string screen = game.Run("wait 2");
+        Assert.Equal(3, screen.Split('\n').Count(l => l == "m_ColorGrade/grade_label: 3"));
+        screen = game.Run("GameManager.GameStart", "wait 9.5");
+        Assert.DoesNotContain("m_ColorGrade", screen);
+        SoldierColor[] doubles = T_ObjPoolManager.Instance.GetPool("soldier").GetComponentsInChildren<SoldierColor>().Where(s => s.color_Line != null).ToArray();
+        Assert.Contains(doubles, s => s._childSprite.gameObject.activeSelf && s._childSprite.spriteName == "fire_thunder");
+    }
+
+    [Fact]
+    public void ColourPicker_BlindsTheUnitsColourAndItsCluster_AndCreateWhenMoneyIsShort()
+    {
+        using Game game = Play(Shared.Prive(), 100, Shared.PlayerNode(), "0|red|10|1|red|10|2|red|10|5|blue|10|6|yellow|10");
+        SearChingBox search = GM.PM.myPlayers[5].GetComponentInChildren<SearChingBox>();
+        Assert.Equal(new[] { BC.blue, BC.red }, search.CheckColor());
+        Assert.Equal(4, GM.PM.myPlayers[1].GetComponentInChildren<SearChingBox>().DragColorCheck(BC.red, search));
+        ColorGrid grid = Scenes.Made.First(o => o.name == "ColorGrid").GetComponent<ColorGrid>();
+        grid.gameObject.SetActive(true);
+        Assert.True(grid.CreateBlind.activeSelf);
+        grid.MaxColorCheck(search.CheckColor());
+        Assert.Equal(new[] { BC.red, BC.blue }, grid.Colors.Where(c => c.blind.gameObject.activeSelf).Select(c => c.myColor));
+        grid.ColorIconSetting(BC.yellow);
+        Assert.Equal("cureIcon", grid.Colors[1]._childSprite.spriteName);
+        grid.ColorNodePos(GM.PM.color_Grid.ColorPos(GM.PM.myPlayerSlots[0]));
+        Assert.Equal(new Vector3(-80, 0, 0), grid.Colors[3].transform.localPosition);
+    }
+}
