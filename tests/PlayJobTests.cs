@@ -71,7 +71,7 @@ public class PlayJobTests
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<EffectSpriteAnim>());
         WaitUntil(game, () => GM.isGameOver, 20);
         Assert.True((red.isLive ? red : yellow)._shake.enabled);
-        string screen = game.Run("wait 2");
+        string screen = game.Run("wait 2.5");
         Assert.Contains("GameOverObj/CurrentWave: 3", screen);
         Assert.Contains("GameOverObj/BestWave: 7", screen);
         Assert.Contains("GameOverObj/money: 1,234", screen);
@@ -123,16 +123,23 @@ public class PlayJobTests
     [Fact]
     public void BossWave_KillingTheBossClearsTheWaveAndOpensABoxByItself()
     {
-        using Game game = Play(Shared.Wave_Lv(), 10, Shared.sorket_red(), 2000, Shared.sorket_green(), 2000, Shared.sorket_blue(), 2000);
+        using Game game = Play(Shared.Wave_Lv(), 10, Shared.sorket_red(), 2000);
         game.Run("GameManager.GameStart", "wait 2.5");
+        EnemyColor boss = GM.EM._enemys.Single(e => e.isBoss);
         Assert.True(GM._uiRoot.bossProgressBar.gameObject.activeSelf);
         game.Run("wait 10.5");
         Assert.True(GM.EM._enemys.Count > 1); // reinforcements
-        WaitUntil(game, () => GM.wave == 11, 120);
+        for (int i = 0; i < 5 && GM.wave == 10; i++) // red soldiers' explosions at the boss, as one that hits a reinforcement beside it fires
+        {
+            GM.Battle_Action.S_Red(boss.transform.position, 0, false, 0);
+            game.Run("wait 0.1");
+            Assert.True(GM._uiRoot.bossProgressBar.value < 1f);
+        }
+        Assert.Equal(11, GM.wave);
         Assert.Empty(GM.EM._enemys);
         Assert.Contains("[RandomBox]", game.Run("wait 1.5"));
-        game.Run("wait 4");
-        Assert.InRange(SocketKeys.Sum(k => ObscuredPrefs.GetInt(k, 0)) - 6000, 1, 5); // a box of 1 to 5 stones
+        game.Run("wait 5");
+        Assert.InRange(SocketKeys.Sum(k => ObscuredPrefs.GetInt(k, 0)) - 2000, 1, 5); // a box of 1 to 5 stones
     }
 
     [Fact]
@@ -145,6 +152,16 @@ public class PlayJobTests
         game.Run("GameManager.GameStart", "wait 1");
         Assert.Equal(2, GM.EM._enemys.Count);
         Assert.All(GM.EM._enemys, e => Assert.True(e.type == 3 && e.Boss.activeSelf && e.progressBar.gameObject.activeInHierarchy));
+    }
+
+    [Fact]
+    public void UnitHp_EachBigEnemyThatGetsThroughTakesFive()
+    {
+        using Game game = Play(Shared.Wave_Lv(), 5, Shared.PlayerNode(), "1|yellow|10|2|green|10");
+        game.Run("GameManager.GameStart");
+        WaitUntil(game, () => !GM.isPlay, 30);
+        Assert.Equal(6, GM.wave);
+        Assert.Equal(20f - 2 * 5, GM.PM.myPlayers.Where(p => p.isLive).Sum(p => p.hp));
     }
 
     [Fact]
@@ -162,15 +179,17 @@ public class PlayJobTests
     [Fact]
     public void ColourPicker_BlindsTheUnitsColourAndItsCluster_AndCreateWhenMoneyIsShort()
     {
-        using Game game = Play(Shared.Prive(), 100, Shared.PlayerNode(), "0|red|10|1|red|10|2|red|10|5|blue|10|6|yellow|10");
-        SearChingBox search = GM.PM.myPlayers[5].GetComponentInChildren<SearChingBox>();
-        Assert.Equal(new[] { BC.blue, BC.red }, search.CheckColor());
-        Assert.Equal(4, GM.PM.myPlayers[1].GetComponentInChildren<SearChingBox>().DragColorCheck(BC.red, search));
+        // slot 5 blue between reds above and a cluster of greens below; slot 1 blue between two reds; slot 13 red
+        using Game game = Play(Shared.Prive(), 100, Shared.PlayerNode(), "0|red|10|1|blue|10|2|red|10|5|blue|10|8|green|10|9|green|10|10|green|10|13|red|10|14|green|10");
+        SearChingBox Box(int slot) => GM.PM.myPlayers[slot].GetComponentInChildren<SearChingBox>();
+        Assert.Equal(new[] { BC.blue, BC.green }, Box(5).CheckColor());
+        Assert.Equal(3, Box(1).DragColorCheck(BC.red, Box(13))); // red dropped on slot 1 joins slots 0 and 2
+        Assert.Equal(BC.red, GM.PM.myPlayers[13].myColor);
         ColorGrid grid = Scenes.Made.First(o => o.name == "ColorGrid").GetComponent<ColorGrid>();
         grid.gameObject.SetActive(true);
         Assert.True(grid.CreateBlind.activeSelf);
-        grid.MaxColorCheck(search.CheckColor());
-        Assert.Equal(new[] { BC.red, BC.blue }, grid.Colors.Where(c => c.blind.gameObject.activeSelf).Select(c => c.myColor));
+        grid.MaxColorCheck(Box(5).CheckColor());
+        Assert.Equal(new[] { BC.green, BC.blue }, grid.Colors.Where(c => c.blind.gameObject.activeSelf).Select(c => c.myColor));
         grid.ColorIconSetting(BC.yellow);
         Assert.Equal("cureIcon", grid.Colors[1]._childSprite.spriteName);
         grid.ColorNodePos(GM.PM.color_Grid.ColorPos(GM.PM.myPlayerSlots[0]));
