@@ -418,13 +418,7 @@ public static class Scenes
     /// <summary>A window with its panel and scripts, their fields filled.</summary>
     static GameObject Dialog(string name, Transform parent, params Type[] types)
     {
-        GameObject obj = Obj(name, parent);
-        Add<UIPanel>(obj);
-        foreach (Type t in types)
-            Add(obj, t);
-        foreach (Type t in types)
-            Fill(obj.GetComponent(t));
-        return obj;
+        return Build(name, parent, new[] { typeof(UIPanel) }.Concat(types).ToArray());
     }
 
     /// <summary>Puts the objects that a script's fields name under the object its field `parent` names, as they sit in the scene.</summary>
@@ -455,7 +449,13 @@ public static class Scenes
 
     static GameObject Prefab(string name, params Type[] types)
     {
-        GameObject obj = Obj(name, prefabs);
+        return Build(name, prefabs, types);
+    }
+
+    /// <summary>An object with the scripts given, their fields filled.</summary>
+    static GameObject Build(string name, Transform parent, params Type[] types)
+    {
+        GameObject obj = Obj(name, parent);
         foreach (Type t in types)
             Add(obj, t);
         foreach (Type t in types)

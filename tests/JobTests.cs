@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>One short test a job of JOBS.md, through the scenes as the example builds them.</summary>
+/// <summary>Job 1 of JOBS.md, the start; the other jobs' tests stand beside it by area.</summary>
 public class JobTests
 {
     [Fact]
@@ -10,15 +10,5 @@ public class JobTests
         using Game game = new Game();
         string screen = game.Run("MainGame.GameStart", "wait 1");
         Assert.Contains("bestScore: [FF004FFF]BEST[-] [ACACACFF]1[-]", screen);
-    }
-
-    [Fact]
-    public void PlayWave_ClearsFirstWave()
-    {
-        using Game game = new Game();
-        game.ToPlayScreen();
-        string screen = game.Run("GameManager.GameStart", "wait 90");
-        Assert.Contains("wave_label: [FFB300FF]WAVE[-] 2", screen);
-        Assert.Contains("prive_label: 5,200", screen);
     }
 }

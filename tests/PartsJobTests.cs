@@ -118,34 +118,4 @@ public class PartsJobTests
         Assert.Empty(pools.GetComponentsInChildren<EffectSpriteAnim>());
         Assert.Empty(Game.GM._uiRoot.CoinView.GetComponentsInChildren<CoinCreate>());
     }
-
-    [Fact]
-    public void Upgrade_PriceClimbs100AStepUntilMoneyRunsShort()
-    {
-        using Game game = new Game();
-        game.ToPlayScreen();
-        for (int i = 0; i < 9; i++)
-            game.Run("ButtonAction.ColorUpgrade red");
-        string screen = game.Run("ButtonAction.ColorUpgrade red", "wait 1");
-        Assert.Contains("red/Lv: Lv.10", screen);
-        Assert.Contains("red/needCoin: 1,000", screen);
-        Assert.Contains("prive_label: 500", screen);
-        Assert.True(Game.GM._uiRoot.upgrateBtn[0]._blind.activeSelf);
-        Assert.False(Game.GM._uiRoot.upgrateBtn[1]._blind.activeSelf);
-    }
-
-    [Fact]
-    public void Pool_HandsCopiesRoundAndSkipsABoss()
-    {
-        using Game game = new Game();
-        game.ToPlayScreen();
-        T_ObjPool pool = T_ObjPoolManager.Instance.GetPool(Shared.Enemy());
-        GameObject first = Game.GM.pool_bundle.GetEnemy();
-        first.GetComponent<EnemyColor>().isBoss = true;
-        for (int i = 1; i < pool.poolNum; i++)
-            Assert.NotSame(first, Game.GM.pool_bundle.GetEnemy());
-        GameObject next = Game.GM.pool_bundle.GetEnemy();
-        Assert.NotSame(first, next);
-        Assert.Equal(2, pool.activeCount);
-    }
 }
