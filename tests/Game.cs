@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 
@@ -39,6 +40,21 @@ public class Game : IDisposable
         return Run("MainGame.GameStart", "wait 1", "MainWindows.GridStart", "wait 1", "UI_root.HowToPlay_Close");
     }
 
+    /// <summary>A game on a new save that holds the given keys and values (int or string), taken to the play screen.</summary>
+    public static Game Play(params object[] save)
+    {
+        Game game = new Game();
+        for (int i = 0; i < save.Length; i += 2)
+        {
+            if (save[i + 1] is string text)
+                ObscuredPrefs.SetString((string)save[i], text);
+            else
+                ObscuredPrefs.SetInt((string)save[i], (int)save[i + 1]);
+        }
+        game.ToPlayScreen();
+        return game;
+    }
+
     /// <summary>Quits and starts the program again on the same save.</summary>
     public void Restart()
     {
@@ -49,6 +65,7 @@ public class Game : IDisposable
 
     public void Dispose()
     {
+        UnityEngine.Purchasing.StandInStore.PurchasesPaid = false;
         Host.Reset();
         File.Delete(PrefsFile);
     }

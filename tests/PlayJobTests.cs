@@ -9,21 +9,6 @@ using BC = GameManager.BulletColor;
 /// <summary>Jobs 4, 7, 8, 15, 16, 17, 25 and 26 of JOBS.md: waves, losing, continuing, cure, boxes, bosses, lines and the colour picker.</summary>
 public class PlayJobTests
 {
-    /// <summary>A game on a new save that holds the given keys and values (int or string), taken to the play screen.</summary>
-    static Game Play(params object[] save)
-    {
-        Game game = new Game();
-        for (int i = 0; i < save.Length; i += 2)
-        {
-            if (save[i + 1] is string text)
-                ObscuredPrefs.SetString((string)save[i], text);
-            else
-                ObscuredPrefs.SetInt((string)save[i], (int)save[i + 1]);
-        }
-        game.ToPlayScreen();
-        return game;
-    }
-
     static GameManager GM => Game.GM;
 
     /// <summary>Lets game time pass a quarter second at a time until the condition holds (at most the given seconds).</summary>
@@ -39,7 +24,7 @@ public class PlayJobTests
     [Fact]
     public void PlayWave_CountsDeadOfTotal_RefusesASecondStart_SavesAndReportsANewBest()
     {
-        using Game game = Play(Shared.BestWave(), 1);
+        using Game game = Game.Play(Shared.BestWave(), 1);
         string label = game.Run("GameManager.GameStart", "wait 4").Split('\n').Single(l => l.Contains("enemyCount_label"));
         Assert.Matches(@"enemyCount_label: [1-9]\d*/20$", label);
         Assert.Contains("_Damage_Label(Clone)", Host.Screen());
@@ -61,7 +46,7 @@ public class PlayJobTests
     [Fact]
     public void Lose_DeadUnitGoesDark_LastShakes_GameOverShowsWavesAndMoney()
     {
-        using Game game = Play(Shared.Wave_Lv(), 3, Shared.BestWave(), 7, Shared.Prive(), 1234, Shared.PlayerNode(), "0|red|1|1|yellow|1");
+        using Game game = Game.Play(Shared.Wave_Lv(), 3, Shared.BestWave(), 7, Shared.Prive(), 1234, Shared.PlayerNode(), "0|red|1|1|yellow|1");
         Player red = GM.PM.myPlayers[0], yellow = GM.PM.myPlayers[1];
         game.Run("GameManager.GameStart");
         WaitUntil(game, () => GM.PM.LivePlayer() < 2, 20);
@@ -82,7 +67,7 @@ public class PlayJobTests
     [Fact]
     public void Continue_AfterLosing_BringsBackTheWaveStart()
     {
-        using Game game = Play(Shared.Wave_Lv(), 3, Shared.Prive(), 1234, Shared.Red_Lv(), 4, Shared.PlayerNode(), "5|green|1");
+        using Game game = Game.Play(Shared.Wave_Lv(), 3, Shared.Prive(), 1234, Shared.Red_Lv(), 4, Shared.PlayerNode(), "5|green|1");
         game.Run("GameManager.GameStart");
         WaitUntil(game, () => GM._uiRoot.GameOverObj.activeSelf, 30);
         string screen = game.Run("ButtonAction.GameADS");
@@ -99,7 +84,7 @@ public class PlayJobTests
     [Fact]
     public void Cure_BringsEveryLiveUnitToFullHpWithTheHealingEffect()
     {
-        using Game game = Play(Shared.PlayerNode(), "0|red|3|6|blue|7");
+        using Game game = Game.Play(Shared.PlayerNode(), "0|red|3|6|blue|7");
         game.Run("ButtonAction.PlayerCure");
         Assert.Equal(new[] { 10f, 10f }, GM.PM.myPlayers.Where(p => p.isLive).Select(p => p.hp));
         Assert.Equal(2, T_ObjPoolManager.Instance.GetPool(Shared.Healing()).GetComponentsInChildren<HealingEffect>().Length);
@@ -108,7 +93,7 @@ public class PlayJobTests
     [Fact]
     public void RandomBox_AfterItsAnimationOneColourGainsStonesShownOnItsSocketView()
     {
-        using Game game = Play();
+        using Game game = Game.Play();
         Assert.Contains("[RandomBox]", game.Run("ButtonAction.RandomBox", "wait 1"));
         Assert.False(GM.touchEvent.enabled);
         Assert.DoesNotContain("[RandomBox]", game.Run("wait 4"));
@@ -123,7 +108,7 @@ public class PlayJobTests
     [Fact]
     public void BossWave_KillingTheBossClearsTheWaveAndOpensABoxByItself()
     {
-        using Game game = Play(Shared.Wave_Lv(), 10, Shared.sorket_red(), 2000);
+        using Game game = Game.Play(Shared.Wave_Lv(), 10, Shared.sorket_red(), 2000);
         game.Run("GameManager.GameStart", "wait 2.5");
         EnemyColor boss = GM.EM._enemys.Single(e => e.isBoss);
         Assert.True(GM._uiRoot.bossProgressBar.gameObject.activeSelf);
@@ -145,7 +130,7 @@ public class PlayJobTests
     [Fact]
     public void BigWave_BigEnemiesWithBars_AndANerfSlowsOneColour()
     {
-        using Game game = Play(Shared.Wave_Lv(), 5);
+        using Game game = Game.Play(Shared.Wave_Lv(), 5);
         string screen = game.Run("GameManager.NerFOn");
         Assert.Contains("[nerfObj]", screen);
         Assert.Single(new[] { BC.red, BC.yellow, BC.green, BC.blue }, c => GM.Battle_Action.ColorCoolTime(c) == 10f);
@@ -157,7 +142,7 @@ public class PlayJobTests
     [Fact]
     public void UnitHp_EachBigEnemyThatGetsThroughTakesFive()
     {
-        using Game game = Play(Shared.Wave_Lv(), 5, Shared.PlayerNode(), "1|yellow|10|2|green|10");
+        using Game game = Game.Play(Shared.Wave_Lv(), 5, Shared.PlayerNode(), "1|yellow|10|2|green|10");
         game.Run("GameManager.GameStart");
         WaitUntil(game, () => !GM.isPlay, 30);
         Assert.Equal(6, GM.wave);
@@ -167,7 +152,7 @@ public class PlayJobTests
     [Fact]
     public void Lines_ShowTheirGradeOutOfPlay_AndSendDoubleColourSoldiersInPlay()
     {
-        using Game game = Play(Shared.Wave_Lv(), 6, Shared.Prive(), 100);
+        using Game game = Game.Play(Shared.Wave_Lv(), 6, Shared.Prive(), 100);
         string screen = game.Run("wait 2");
         Assert.Equal(3, screen.Split('\n').Count(l => l == "m_ColorGrade/grade_label: 3"));
         screen = game.Run("GameManager.GameStart", "wait 9.5");
@@ -180,7 +165,7 @@ public class PlayJobTests
     public void ColourPicker_BlindsTheUnitsColourAndItsCluster_AndCreateWhenMoneyIsShort()
     {
         // slot 5 blue between reds above and a cluster of greens below; slot 1 blue between two reds; slot 13 red
-        using Game game = Play(Shared.Prive(), 100, Shared.PlayerNode(), "0|red|10|1|blue|10|2|red|10|5|blue|10|8|green|10|9|green|10|10|green|10|13|red|10|14|green|10");
+        using Game game = Game.Play(Shared.Prive(), 100, Shared.PlayerNode(), "0|red|10|1|blue|10|2|red|10|5|blue|10|8|green|10|9|green|10|10|green|10|13|red|10|14|green|10");
         SearChingBox Box(int slot) => GM.PM.myPlayers[slot].GetComponentInChildren<SearChingBox>();
         Assert.Equal(new[] { BC.blue, BC.green }, Box(5).CheckColor());
         Assert.Equal(3, Box(1).DragColorCheck(BC.red, Box(13))); // red dropped on slot 1 joins slots 0 and 2

@@ -7,21 +7,6 @@ using BC = GameManager.BulletColor;
 /// <summary>The rules the jobs rest on, run inside the program as the example joins it.</summary>
 public class RuleTests
 {
-    /// <summary>A game on a new save that holds the given keys and values (int or string), taken to the play screen.</summary>
-    static Game Play(params object[] save)
-    {
-        Game game = new Game();
-        for (int i = 0; i < save.Length; i += 2)
-        {
-            if (save[i + 1] is string text)
-                ObscuredPrefs.SetString((string)save[i], text);
-            else
-                ObscuredPrefs.SetInt((string)save[i], (int)save[i + 1]);
-        }
-        game.ToPlayScreen();
-        return game;
-    }
-
     static PlayerManager PM => Game.GM.PM;
 
     [Theory]
@@ -34,7 +19,7 @@ public class RuleTests
     [InlineData(5, "0/15")]  // fifth wave: big enemies, one cycle
     public void WaveStart_CountsEnemiesOfThePattern(int wave, string count)
     {
-        using Game game = Play(Shared.Wave_Lv(), wave);
+        using Game game = Game.Play(Shared.Wave_Lv(), wave);
         Assert.Contains("enemyCount_label: " + count, game.Run("GameManager.GameStart"));
     }
 
@@ -49,7 +34,7 @@ public class RuleTests
     [InlineData(5, 400)]  // big enemies: 10 times
     public void WaveStart_GivesEnemiesTheWaveHp(int wave, int hp)
     {
-        using Game game = Play(Shared.Wave_Lv(), wave);
+        using Game game = Game.Play(Shared.Wave_Lv(), wave);
         game.Run("GameManager.GameStart");
         Assert.Equal(hp, Game.GM.EM._enemys[0].hp);
     }
@@ -57,7 +42,7 @@ public class RuleTests
     [Fact]
     public void BossWave_WarnsThenSpawnsBossWith50TimesWaveHp()
     {
-        using Game game = Play(Shared.Wave_Lv(), 10);
+        using Game game = Game.Play(Shared.Wave_Lv(), 10);
         Assert.DoesNotContain("enemyCount_label", game.Run("GameManager.GameStart"));
         Assert.True(Game.GM._uiRoot.bossEffect.activeSelf);
         game.Run("wait 2.5");
@@ -78,7 +63,7 @@ public class RuleTests
     [InlineData(BC.yellow, 1, 0, BC.red, 10, 0.99f)]   // red's nerf taken off yellow, floor 10; cooldown kept
     public void Colour_DamageAndCooldownFollowLevelSocketAndNerf(BC color, int level, int socket, BC nerf, int damage, float cool)
     {
-        using Game game = Play();
+        using Game game = Game.Play();
         typeof(PlayerManager).GetProperty(color + "_lv").SetValue(PM, level);
         Game.GM.SL.SorketeUpgrade(color, socket);
         Game.GM.Battle_Action.NerfColor(BC.red);
@@ -100,7 +85,7 @@ public class RuleTests
     [InlineData(BC.red, BC.red, 0, 0f)]      // same colour: no grade, no coloured line; the plain line never drains, so no spawning
     public void Line_PairSetsGradeAndInterval(BC left, BC right, int grade, float interval)
     {
-        using Game game = Play(Shared.PlayerNode(), $"0|{left}|10|1|{right}|10");
+        using Game game = Game.Play(Shared.PlayerNode(), $"0|{left}|10|1|{right}|10");
         game.Run("wait 1.5");
         Color_LineCreate line = PM.ColorLineList.Single(l => l.ClosePlayerSlot.Contains(PM.myPlayerSlots[0]) && l.ClosePlayerSlot.Contains(PM.myPlayerSlots[1]));
         Assert.Equal(grade, line.DoubleDamageSetting(line.ClosePlayerSlot));
@@ -118,7 +103,7 @@ public class RuleTests
     [InlineData("play", 5000, 1, 100)]    // refused: a wave runs
     public void Upgrade_ChargesAndRaisesPriceOrRefuses(string refusal, int money, int level, int price)
     {
-        using Game game = Play();
+        using Game game = Game.Play();
         if (refusal == "money")
             Game.GM.money = 99;
         if (refusal == "units")
@@ -141,7 +126,7 @@ public class RuleTests
     [InlineData(51, 100)]
     public void UpgradePack_PriceFollowsLevelBand(int level, int price)
     {
-        using Game game = Play(Shared.Red_Lv(), level);
+        using Game game = Game.Play(Shared.Red_Lv(), level);
         ColorUpgrade_Button red = Game.GM._uiRoot.upgrateBtn[0];
         red.UpgradePackBuyPriceUp();
         Assert.Equal(price, red._buyPrice);
@@ -151,7 +136,7 @@ public class RuleTests
     [Fact]
     public void UnitCost_Is200TimesLiveUnitsPlusOne_ChangeAlways500()
     {
-        using Game game = Play();
+        using Game game = Game.Play();
         Assert.Equal(1000, PM.GetCreateNeedMoney());
         Assert.Equal(500, PM.GetChangeNeedMoney());
         PM.GameOver();
@@ -162,7 +147,7 @@ public class RuleTests
     [Fact]
     public void Save_WritesLiveUnitsAsNodeColourHp_AndRestartLoadsThem()
     {
-        using Game game = Play();
+        using Game game = Game.Play();
         PM.myPlayers[0].hp = 0.4f;
         PM.myPlayers[1].hp = 7.6f;
         PM.myPlayerSlots[3].DeadPlayer();
@@ -177,7 +162,7 @@ public class RuleTests
     [Fact]
     public void PrevLoad_BringsBackTheWaveStart_OnceCheckpointed()
     {
-        using Game game = Play();
+        using Game game = Game.Play();
         game.Run("ButtonAction.ColorUpgrade red", "GameManager.GameStart", "wait 1");
         Game.GM.wave = 4;
         Game.GM.money = 7;
@@ -202,7 +187,7 @@ public class RuleTests
     public void ReStartLoad_RestoresSaveOrResetsAfterGameOver(int gameOver, int wave, string units, int toWave, int toMoney, int toRed)
     {
         object[] save = { Shared.Wave_Lv(), wave, Shared.Prive(), 3000, Shared.Red_Lv(), 4, Shared.GameOverAc(), gameOver };
-        using Game game = Play(units == "" ? save : save.Concat(new object[] { Shared.PlayerNode(), units }).ToArray());
+        using Game game = Game.Play(units == "" ? save : save.Concat(new object[] { Shared.PlayerNode(), units }).ToArray());
         Assert.Equal((toWave, toMoney, toRed), (Game.GM.wave, Game.GM.money, PM.red_lv));
         Assert.False(ObscuredPrefs.GetBool(Shared.GameOverAc()));
     }
@@ -210,7 +195,7 @@ public class RuleTests
     [Fact]
     public void EnemyPool_IsARingThatSkipsABoss()
     {
-        using Game game = Play();
+        using Game game = Game.Play();
         T_GameManager pools = Game.GM.pool_bundle;
         GameObject first = pools.GetEnemy();
         T_ObjPool pool = T_ObjPoolManager.Instance.GetPool(Shared.Enemy());
