@@ -691,20 +691,20 @@ public class Color_LineCreate : MonoBehaviour
                     LineUpSprite.gameObject.SetActive(true);
                     LineDownSprite.gameObject.SetActive(true);
                     sameColor = false;
-                    m_ColorGrade.ColorOn(3);
+                    m_ColorGrade.ColorOn(5);
                 }
                 else if (IsActiveColor == 1)
                 {
                     LineUpSprite.gameObject.SetActive(true);
                     LineDownSprite.gameObject.SetActive(true);
                     sameColor = false;
-                    m_ColorGrade.ColorOn(3);
+                    m_ColorGrade.ColorOn(1);
                 }
                 else {
                     LineUpSprite.gameObject.SetActive(false);
                     LineDownSprite.gameObject.SetActive(false);
                     sameColor = true;
-                    m_ColorGrade.ColorOn(3);
+                    m_ColorGrade.ColorOn(0);
                 }
             }
         }

@@ -154,7 +154,7 @@ public class PlayJobTests
     {
         using Game game = Game.Play(Shared.Wave_Lv(), 6, Shared.Prive(), 100);
         string screen = game.Run("wait 2");
-        Assert.Equal(3, screen.Split('\n').Count(l => l == "m_ColorGrade/grade_label: 3"));
+        Assert.Equal(new[] { "3", "5", "3" }, screen.Split('\n').Where(l => l.StartsWith("m_ColorGrade/")).Select(l => l.Split(": ")[1]));
         screen = game.Run("GameManager.GameStart", "wait 9.5");
         Assert.DoesNotContain("m_ColorGrade", screen);
         SoldierColor[] doubles = T_ObjPoolManager.Instance.GetPool("soldier").GetComponentsInChildren<SoldierColor>().Where(s => s.color_Line != null).ToArray();

@@ -91,6 +91,7 @@ public class RuleTests
         Assert.Equal(grade, line.DoubleDamageSetting(line.ClosePlayerSlot));
         Assert.Equal(grade != 0, line.LineUpSprite.gameObject.activeSelf);
         Assert.True(line.m_ColorGrade.gameObject.activeSelf);
+        Assert.Equal(grade.ToString(), line.m_ColorGrade.grade_label.text);
         game.Run("GameManager.GameStart", "wait 4");
         Assert.False(line.m_ColorGrade.gameObject.activeSelf);
         Assert.Equal(interval, line.CreateTime, 3);
