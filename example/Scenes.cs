@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -16,13 +15,13 @@ public static class Scenes
 
     /// <summary>The scene's managers, one each, that every field of their type points at.</summary>
     static Dictionary<Type, Component> shared = new Dictionary<Type, Component>();
+    static readonly Assembly game = typeof(GameManager).Assembly;
     static Transform prefabs;
     static bool buildingPrefab;
 
     /// <summary>Components a script reads from its own object (GetComponent in its code).</summary>
     static readonly Dictionary<Type, Type[]> requires = new Dictionary<Type, Type[]>
     {
-        { typeof(Blue_Ice), new[] { typeof(CircleCollider2D), typeof(AudioSource) } },
         { typeof(Skill), new[] { typeof(CircleCollider2D), typeof(AudioSource) } },
         { typeof(Boss_Ice), new[] { typeof(BoxCollider2D), typeof(UI2DSprite), typeof(UI2DSpriteAnimation) } },
         { typeof(ChoiseColor), new[] { typeof(UISprite), typeof(BoxCollider), typeof(TweenScale) } },
@@ -55,8 +54,8 @@ public static class Scenes
     /// <summary>GameObject fields that are windows or dialogs: each carries a UIPanel, as in an NGUI scene.</summary>
     static readonly HashSet<string> panels = new HashSet<string>
     {
-        "LoadingObj", "RecommendObj", "QuitObj", "windowsObj", "_PauseObj", "GamePauseObj", "GamePlayPaues",
-        "GameUnPlayPaues", "GameOverObj", "GameClearObj", "howtoPlayObj", "ColorExplainObj", "ShopObj", "devInfo",
+        "LoadingObj", "RecommendObj", "QuitObj", "windowsObj", "GamePauseObj", "GamePlayPaues",
+        "GameUnPlayPaues", "howtoPlayObj", "ColorExplainObj", "ShopObj", "devInfo",
         "HealingObj", "RandomBoxObj", "OneMoreChance", "bossEffect", "nerfObj", "SorketGridObj", "banner",
         "main_stage1", "main_stage2", "main_stage3",
     };
@@ -67,7 +66,6 @@ public static class Scenes
         { "CloseBox", new[] { typeof(ShakeEvent) } },
         { "CreateObj", new[] { typeof(ShakeEvent) } },
         { "ColorExplainObj", new[] { typeof(TweenScale) } },
-        { "GameClearObj", new[] { typeof(TweenAlpha) } },
         { "SpeedUp_sprite", new[] { typeof(TweenAlpha) } },
         { "_childSprite", new[] { typeof(TweenColor) } },
         { "bossEffect", new[] { typeof(TweenAlpha), typeof(TweenPosition) } },
@@ -144,7 +142,7 @@ public static class Scenes
         gm._playerTrans = Add<ColorBoxActive>(Obj("_playerTrans", root));
         BuildBoard(pm, gm._playerTrans);
         BuildSpawners(em.transform);
-        BuildUpgradeButtons(ui, root);
+        BuildUpgradeButtons(ui);
         BuildPrefabs(gm);
         em._Ec = gm.EnemyColor.GetComponent<EnemyColor>(); // an unused prefab reference, not a live enemy in the scene
         windows.SorketViewList = SorketViews(Obj("SorketViews", windows.transform).transform);
@@ -284,15 +282,14 @@ public static class Scenes
     }
 
     /// <summary>The four upgrade buttons, named after their colour, on the upgrade panel.</summary>
-    static void BuildUpgradeButtons(UI_root ui, Transform root)
+    static void BuildUpgradeButtons(UI_root ui)
     {
         ui._UpgradeTween = Add<TweenPosition>(Obj("_UpgradeTween", ui.transform));
-        GameManager.BulletColor[] colors = fourColors;
-        ColorUpgrade_Button[] buttons = new ColorUpgrade_Button[colors.Length];
-        for (int i = 0; i < colors.Length; i++)
+        ColorUpgrade_Button[] buttons = new ColorUpgrade_Button[fourColors.Length];
+        for (int i = 0; i < fourColors.Length; i++)
         {
-            buttons[i] = Add<ColorUpgrade_Button>(Obj(colors[i].ToString(), ui._UpgradeTween.transform));
-            buttons[i].myColor = colors[i];
+            buttons[i] = Add<ColorUpgrade_Button>(Obj(fourColors[i].ToString(), ui._UpgradeTween.transform));
+            buttons[i].myColor = fourColors[i];
             buttons[i]._buyPrice = 100;
             Fill(buttons[i]);
             buttons[i].EffetObj.SetActive(false);
@@ -528,7 +525,7 @@ public static class Scenes
     /// </summary>
     public static void Fill(Component c)
     {
-        for (Type t = c.GetType(); t != null && t.Assembly == typeof(GameManager).Assembly; t = t.BaseType)
+        for (Type t = c.GetType(); t != null && t.Assembly == game; t = t.BaseType)
         {
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
@@ -552,21 +549,16 @@ public static class Scenes
                     Component own = c.GetComponent(ft);
                     if (own != null && !(own is UIWidget))
                         value = own;
-                    else if (ft.Assembly == typeof(GameManager).Assembly && buildingPrefab)
+                    else if (ft.Assembly == game && buildingPrefab)
                         continue;
                     else if (shared.TryGetValue(ft, out Component one))
                         value = one;
                     else
                     {
-                        GameObject obj = Obj(f.Name, c.transform);
-                        if (ft.Assembly == typeof(GameManager).Assembly)
-                        {
-                            Component made = Add(obj, ft);
-                            f.SetValue(c, made);
+                        Component made = Add(Obj(f.Name, c.transform), ft);
+                        if (ft.Assembly == game)
                             Fill(made);
-                            continue;
-                        }
-                        value = Add(obj, ft);
+                        value = made;
                     }
                 }
                 if (value != null)
