@@ -26,7 +26,14 @@ public static class Program
             if (line.Trim().Length == 0)
                 continue;
             Console.WriteLine("> " + line);
-            Run(line.Trim());
+            try
+            {
+                Run(line.Trim());
+            }
+            catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is FormatException)
+            {
+                Console.WriteLine("error: " + e.Message);
+            }
             Console.WriteLine(Host.Screen());
         }
     }

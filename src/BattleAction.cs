@@ -212,8 +212,20 @@ public class BattleAction : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// serveColor counts the soldier's source colours in the order red, yellow, blue, green: two
+    /// colours named hit as their pair, any other as the soldier's own colour.
+    /// </summary>
     public void AttackType(EnemyColor enemy, Vector3 StartPos, GameManager.BulletColor color, int[] serveColor)
     {
+        GameManager.BulletColor[] order = { GameManager.BulletColor.red, GameManager.BulletColor.yellow, GameManager.BulletColor.blue, GameManager.BulletColor.green };
+        System.Collections.Generic.List<GameManager.BulletColor> named = new System.Collections.Generic.List<GameManager.BulletColor>();
+        for (int i = 0; i < serveColor.Length; i++)
+        {
+            if (serveColor[i] > 0)
+                named.Add(order[i]);
+        }
+        AttackType(enemy, StartPos, color, named.Count == 2 ? Shared.GetDoubleColorSpriteName(named.ToArray()) : "Circle");
     }
     #endregion
 

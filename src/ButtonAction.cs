@@ -321,6 +321,7 @@ public class ButtonAction : MonoBehaviour
 
     void RestartPlay()//컨티뉴
     {
+        ObscuredPrefs.SetBool(Shared.GameOverAc(), false);
         Singleton<GameManager>.Instance.ReStart();
         Singleton<GameManager>.Instance.touchEvent.enabled = true;
         Singleton<GameManager>.Instance._uiRoot._UpgradeTween.gameObject.SetActive(true);

@@ -723,6 +723,7 @@ public class GameManager : Singleton<GameManager>
         EM.AllDestroyEnemy();
         ViewUpate();
         BA.ViewUpgrade();
+        _uiRoot.ColorExplainViewUpdate();
         ActionUI();
         StartCoroutine(E_ZoomOut());
         Singleton<GameManager>.Instance._uiRoot.BossProgressBar(0);

@@ -460,6 +460,7 @@ public class IapManager : MonoBehaviour, IStoreListener
         }
         else if (String.Equals(args.purchasedProduct.definition.id, inapp_upgradepack, StringComparison.Ordinal))
         {
+            GameManager.Instance.mainWindows.BuyUpgradePack(true);
             GameManager.Instance.SL.UpgradePack();
 
             int addStone = 20;

@@ -62,6 +62,11 @@ public class Save_Load : MonoBehaviour {
             Singleton<GameManager>.Instance.mainWindows.BuyCoinBooster(true);
         }
 
+        if (ObscuredPrefs.HasKey(Shared.upgradepack()) && ObscuredPrefs.GetBool(Shared.upgradepack()))
+        {
+            Singleton<GameManager>.Instance.mainWindows.BuyUpgradePack(true);
+        }
+
         // Upgrade
         if (ObscuredPrefs.HasKey(Shared.Red_Lv()))
         {

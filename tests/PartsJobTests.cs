@@ -55,12 +55,17 @@ public class PartsJobTests
             Assert.False(Game.GM.LoadingObj.activeSelf);
             Assert.Contains("red/Lv_label: 40", screen);
             Assert.Contains("blue/Lv_label: 20", screen);
+            Assert.False(Game.GM.mainWindows._upgradePackadsCol.enabled);
         }
         finally { StandInStore.PurchasesPaid = false; }
         // The pack's levels apply when the game starts over.
         string play = game.Run("MainWindows.GridStart", "wait 1", "UI_root.HowToPlay_Close", "GameManager.GameStart", "ButtonAction.GameGiveUp", "wait 1");
         Assert.Contains("blue/Lv: Lv.5", play);
         Assert.Contains("blue/needCoin: 150", play);
+        game.Restart();
+        game.Run("MainGame.GameStart", "wait 1");
+        Assert.True(Game.GM.SL._isUpgradePack && Game.GM.mainWindows.upgradepack.activeSelf);
+        Assert.False(Game.GM.mainWindows._upgradePackadsCol.enabled);
     }
 
     [Fact]

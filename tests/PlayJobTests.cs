@@ -79,6 +79,9 @@ public class PlayJobTests
         Assert.True(unit.isLive && unit.myColor == BC.green && unit.hp == 1);
         Assert.True(GM.PM.PlayerCheck());
         Assert.True(GM.touchEvent.enabled);
+        screen = game.Run("ButtonAction.GameHome", "wait 1", "MainWindows.GridStart", "wait 1");
+        Assert.Contains("wave_label: [FFB300FF]WAVE[-] 3", screen);
+        Assert.Contains("prive_label: 1,234", screen);
     }
 
     [Fact]
@@ -137,6 +140,7 @@ public class PlayJobTests
         game.Run("GameManager.GameStart", "wait 1");
         Assert.Equal(2, GM.EM._enemys.Count);
         Assert.All(GM.EM._enemys, e => Assert.True(e.type == 3 && e.Boss.activeSelf && e.progressBar.gameObject.activeInHierarchy));
+        WaitUntil(game, () => GM.EM._enemys.Any(e => e.progressBar.value < 1f), 5); // soldiers that reach them hurt them
     }
 
     [Fact]

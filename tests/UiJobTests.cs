@@ -94,6 +94,7 @@ public class UiJobTests
         Assert.Equal(4, Game.GM.PM.myPlayers.FindAll(p => p.isLive && p.hp == 10f).Count);
         Assert.True(Game.GM.SoundManager.as_BGM.mute);
         Assert.Equal(2, ObscuredPrefs.GetInt(Shared.BestWave()));
+        Assert.Contains("color_Explain/red_Lv: Lv.1", game.Run("UI_root.ExplainOpen"));
     }
 
     [Fact]
