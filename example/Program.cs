@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// The start: registers the scenes, loads scene 0, then reads one command a line and prints the
 /// screen after each. `Type.Method [argument]` presses that button, `wait SECONDS` lets game time
-/// pass, `key NAME` presses a key.
+/// pass, `key NAME` presses a key, `tap NAME` and `drag NAME NAME` touch the board.
 /// </summary>
 public static class Program
 {
@@ -19,7 +19,7 @@ public static class Program
         Scenes.Register();
         Host.LoadScene(0);
         Host.Step(Frame);
-        Console.WriteLine(Host.Screen());
+        Console.WriteLine(Screen());
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
         {
@@ -34,8 +34,18 @@ public static class Program
             {
                 Console.WriteLine("error: " + e.Message);
             }
-            Console.WriteLine(Host.Screen());
+            Console.WriteLine(Screen());
         }
+    }
+
+    /// <summary>The text screen, in play ending with the board: each slot by its save number with its unit's colour and hp, or dead.</summary>
+    public static string Screen()
+    {
+        GameManager gm = UnityEngine.Object.FindObjectOfType<GameManager>();
+        if (gm == null)
+            return Host.Screen();
+        return Host.Screen() + "\nboard: " + string.Join(", ", gm.PM.color_Grid.PlayerNode.Select((slot, n) =>
+            n + " " + (slot.GetPlayer().isLive ? slot.GetPlayer().myColor + " " + slot.GetPlayer().hp : "dead")));
     }
 
     /// <summary>Carries out one command line.</summary>
@@ -49,6 +59,15 @@ public static class Program
         {
             Host.PressKey(Enum.Parse<KeyCode>(arg));
             Host.Step(Frame);
+        }
+        else if (words[0] == "tap" || words[0] == "drag")
+        {
+            string[] names = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            Touch(names[0], true);
+            if (names.Length > 1)
+                Touch(names[1], true);
+            Touch(names[names.Length - 1], false);
+            Host.Run(0.6f, Frame); // the screen settles: money labels roll for half a second
         }
         else
         {
@@ -69,6 +88,15 @@ public static class Program
         ParameterInfo[] ps = method.GetParameters();
         object[] args = ps.Length == 0 ? new object[0] : new[] { Argument(ps[0].ParameterType, arg) };
         return method.Invoke(target, args);
+    }
+
+    /// <summary>Holds the pointer over the active object of that name that can be touched (it has a collider), or lets it go there, for a frame.</summary>
+    static void Touch(string name, bool held)
+    {
+        GameObject obj = Scenes.Made.Find(o => o != null && o.activeInHierarchy && o.name == name && (o.GetComponent<Collider>() != null || o.GetComponent<Collider2D>() != null))
+            ?? throw new ArgumentException("nothing to touch named " + name);
+        Host.Pointer(Singleton<GameManager>.Instance.GameCamera.WorldToScreenPoint(obj.transform.position), held);
+        Host.Step(Frame);
     }
 
     static readonly MethodInfo findObjectOfType = typeof(UnityEngine.Object).GetMethods().First(m => m.Name == "FindObjectOfType" && m.IsGenericMethod);

@@ -64,7 +64,8 @@ public static class Scenes
     static readonly Dictionary<string, Type[]> fieldNeeds = new Dictionary<string, Type[]>
     {
         { "CloseBox", new[] { typeof(ShakeEvent) } },
-        { "CreateObj", new[] { typeof(ShakeEvent) } },
+        { "CreateObj", new[] { typeof(ShakeEvent), typeof(BoxCollider) } },
+        { "CureObj", new[] { typeof(ShakeEvent), typeof(BoxCollider) } },
         { "ColorExplainObj", new[] { typeof(TweenScale) } },
         { "SpeedUp_sprite", new[] { typeof(TweenAlpha) } },
         { "_childSprite", new[] { typeof(TweenColor) } },
@@ -117,6 +118,7 @@ public static class Scenes
         Camera uiCamera = Add<Camera>(Obj("UICamera", root));
         Camera gameCamera = Add<Camera>(Obj("GameCamera", root));
         uiCamera.orthographicSize = gameCamera.orthographicSize = 1f;
+        gameCamera.transform.position = new Vector3(0f, 0f, -10f); // in front of the board, as its rays start there
 
         GameManager gm = Add<GameManager>(Obj("GameManager", root));
         gm.UICamera = uiCamera;
@@ -141,6 +143,7 @@ public static class Scenes
 
         gm._playerTrans = Add<ColorBoxActive>(Obj("_playerTrans", root));
         BuildBoard(pm, gm._playerTrans);
+        (shared[typeof(TouchEvent)] as TouchEvent).colorGrid = BuildColorGrid(gm._playerTrans.transform);
         BuildSpawners(em.transform);
         BuildUpgradeButtons(ui);
         BuildPrefabs(gm);
@@ -187,7 +190,6 @@ public static class Scenes
         RandomBox box = gm._randombox;
         box.gameObject.AddComponent<UIPanel>();
         box.gameObject.SetActive(false);
-        BuildColorGrid(root);
 
         ui.gameObject.SetActive(false);
         windows.gameObject.SetActive(false);
@@ -298,10 +300,10 @@ public static class Scenes
         (shared[typeof(ButtonAction)] as ButtonAction).UP_Colors = buttons;
     }
 
-    /// <summary>The colour picker: one ChoiseColor a colour, opened over the board by touch.</summary>
-    static void BuildColorGrid(Transform root)
+    /// <summary>The colour picker on the board: one ChoiseColor a colour, Create and Cure, each with a box to touch.</summary>
+    static ColorGrid BuildColorGrid(Transform board)
     {
-        ColorGrid grid = Add<ColorGrid>(Obj("ColorGrid", root));
+        ColorGrid grid = Add<ColorGrid>(Obj("ColorGrid", board));
         foreach (GameManager.BulletColor color in fourColors)
         {
             ChoiseColor choise = Add<ChoiseColor>(Obj(color.ToString(), grid.transform));
@@ -312,7 +314,10 @@ public static class Scenes
         }
         Fill(grid);
         Add<CreateBox>(grid.CreateObj).BackGround = grid._background;
+        foreach (BoxCollider box in grid.GetComponentsInChildren<BoxCollider>())
+            box.size = new Vector3(70f, 70f, 1f);
         grid.gameObject.SetActive(false);
+        return grid;
     }
 
     static readonly GameManager.BulletColor[] fourColors = { GameManager.BulletColor.red, GameManager.BulletColor.yellow, GameManager.BulletColor.green, GameManager.BulletColor.blue };

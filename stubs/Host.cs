@@ -33,6 +33,9 @@ namespace UnityEngine
         /// <summary>The key is down during the next frame.</summary>
         public static void PressKey(KeyCode key) { Input.Press(key); }
 
+        /// <summary>Puts the pointer (mouse button 0, the touch) at that screen point, held or not from the next frame.</summary>
+        public static void Pointer(Vector3 screenPosition, bool held) { Input.Point(screenPosition, held); }
+
         public static bool QuitRequested { get { return quit; } }
 
         /// <summary>Active objects depth-first from the roots: "[name]" for an enabled UIPanel,

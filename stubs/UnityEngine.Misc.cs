@@ -106,10 +106,21 @@ namespace UnityEngine
         /// <summary>True during the frame after the host pressed the key.</summary>
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 
+        static bool held, wasHeld, willHold;
+
+        /// <summary>Where the host put the pointer, in screen pixels.</summary>
+        public static Vector3 mousePosition { get; private set; }
+
+        /// <summary>Button 0 is the pointer the host holds: held from the frame after it pressed it.</summary>
+        public static bool GetMouseButton(int button) { return button == 0 && held; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && held && !wasHeld; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && !held && wasHeld; }
+
         internal static void Press(KeyCode key) { pressed.Add(key); }
-        internal static void BeginFrame() { down = pressed; pressed = new HashSet<KeyCode>(); }
+        internal static void Point(Vector3 at, bool hold) { mousePosition = at; willHold = hold; }
+        internal static void BeginFrame() { down = pressed; pressed = new HashSet<KeyCode>(); wasHeld = held; held = willHold; }
         internal static void EndFrame() { down.Clear(); }
-        internal static void Clear() { pressed.Clear(); down.Clear(); }
+        internal static void Clear() { pressed.Clear(); down.Clear(); held = wasHeld = willHold = false; }
     }
 
     /// <summary>Keys and values in the file named by PLAYER_PREFS_FILE (default ~/.unity-stub-prefs.txt),
@@ -228,12 +239,30 @@ namespace UnityEngine
         public static void Label(Rect position, string text, GUIStyle style = null) { lines.Add(text); }
     }
 
-    /// <summary>Portrait 720 × 1280, like Screen.</summary>
+    /// <summary>Portrait 720 × 1280, like Screen; orthographic, looking along +z, orthographicSize half
+    /// the height in world units.</summary>
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
+
+        float WorldPerPixel { get { return orthographicSize * 2f / pixelHeight; } }
+
+        /// <summary>The screen point's z is the distance in front of the camera.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            return transform.position + new Vector3((p.x - pixelWidth / 2f) * WorldPerPixel, (p.y - pixelHeight / 2f) * WorldPerPixel, p.z);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 w)
+        {
+            Vector3 d = w - transform.position;
+            return new Vector3(d.x / WorldPerPixel + pixelWidth / 2f, d.y / WorldPerPixel + pixelHeight / 2f, d.z);
+        }
+
+        /// <summary>From the camera's plane at that point, along +z.</summary>
+        public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0f)), Vector3.forward); }
     }
 
     public class AudioClip : Object { }

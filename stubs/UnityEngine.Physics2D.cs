@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: plain 2D physics (overlaps of circles and axis-aligned boxes, trigger and collision messages). Not Unity's code; written from the game's calls.
+// Stand-in for the Unity engine: plain 2D physics (overlaps of circles and axis-aligned boxes, trigger and collision messages, point tests) and rays at 3D box colliders. Not Unity's code; written from the game's calls.
 using System;
 using System.Collections.Generic;
 
@@ -36,14 +36,74 @@ namespace UnityEngine
         public GameObject gameObject { get; }
     }
 
-    /// <summary>3D collider: keeps its state only.</summary>
+    /// <summary>3D collider: only rays hit it (Physics.Raycast).</summary>
     public class Collider : Behaviour { }
-    public class BoxCollider : Collider { }
+
+    /// <summary>Centred on its object, size scaled by the transform, axis-aligned.</summary>
+    public class BoxCollider : Collider
+    {
+        public Vector3 size = Vector3.one;
+    }
+
+    public struct Ray
+    {
+        public Vector3 origin, direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider;
+    }
+
+    public static class Physics
+    {
+        /// <summary>The nearest enabled BoxCollider on an active object that the ray enters at or after its origin.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hit)
+        {
+            hit = default(RaycastHit);
+            float nearest = float.MaxValue;
+            foreach (GameObject root in Engine.Roots())
+                foreach (BoxCollider box in root.GetComponentsInChildren<BoxCollider>())
+                {
+                    float t = Enter(ray, box);
+                    if (box.on && t < nearest)
+                    {
+                        nearest = t;
+                        hit.collider = box;
+                    }
+                }
+            return hit.collider != null;
+        }
+
+        /// <summary>Slab test: the distance along the ray where it enters the box, or MaxValue.</summary>
+        static float Enter(Ray ray, BoxCollider box)
+        {
+            Vector3 c = box.transform.position, s = box.transform.lossyScale;
+            float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
+            float[] center = { c.x, c.y, c.z }, half = { Math.Abs(box.size.x * s.x) / 2f, Math.Abs(box.size.y * s.y) / 2f, Math.Abs(box.size.z * s.z) / 2f };
+            float tMin = 0f, tMax = float.MaxValue;
+            for (int i = 0; i < 3; i++)
+            {
+                float lo = center[i] - half[i], hi = center[i] + half[i];
+                if (Math.Abs(d[i]) < 1e-9f)
+                {
+                    if (o[i] < lo || o[i] > hi)
+                        return float.MaxValue;
+                    continue;
+                }
+                float t1 = (lo - o[i]) / d[i], t2 = (hi - o[i]) / d[i];
+                tMin = Math.Max(tMin, Math.Min(t1, t2));
+                tMax = Math.Min(tMax, Math.Max(t1, t2));
+            }
+            return tMin <= tMax ? tMin : float.MaxValue;
+        }
+    }
 
     /// <summary>Each frame, each pair of enabled 2D colliders on active objects that overlap (not on the
     /// same object or the same Rigidbody2D): trigger messages if either is a trigger, else
     /// OnCollisionEnter2D when they first touch.</summary>
-    internal static class Physics2D
+    public static class Physics2D
     {
         sealed class Shape
         {
@@ -105,6 +165,16 @@ namespace UnityEngine
                         Send(b, "OnTriggerExit2D", a);
                     }
                 }
+        }
+
+        /// <summary>Every enabled 2D collider on an active object that holds the point.</summary>
+        public static Collider2D[] OverlapPointAll(Vector2 point)
+        {
+            List<Shape> shapes = new List<Shape>();
+            foreach (GameObject root in Engine.Roots())
+                Gather(root, shapes);
+            Shape at = new Shape { circle = true, center = point };
+            return shapes.FindAll(s => Overlap(at, s)).ConvertAll(s => s.c).ToArray();
         }
 
         static void Gather(GameObject g, List<Shape> shapes)

@@ -31,7 +31,7 @@ public class Game : IDisposable
     {
         foreach (string command in commands)
             Program.Run(command);
-        return Host.Screen();
+        return Program.Screen();
     }
 
     /// <summary>From the start to the play screen of a new save, the how-to-play panel closed.</summary>

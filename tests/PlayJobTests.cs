@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using BC = GameManager.BulletColor;
 
-/// <summary>Jobs 4, 7, 8, 15, 16, 17, 25 and 26 of JOBS.md: waves, losing, continuing, cure, boxes, bosses, lines and the colour picker.</summary>
+/// <summary>Jobs 4, 7, 8, 15, 16, 17, 25 and 26 of JOBS.md: waves, losing, continuing, cure, boxes, bosses, lines and units on the board.</summary>
 public class PlayJobTests
 {
     static GameManager GM => Game.GM;
@@ -166,22 +166,25 @@ public class PlayJobTests
     }
 
     [Fact]
-    public void ColourPicker_BlindsTheUnitsColourAndItsCluster_AndCreateWhenMoneyIsShort()
+    public void UnitsOnTheBoard_CreateChangeAndMove_RefusedOverAClusterOfThree()
     {
-        // slot 5 blue between reds above and a cluster of greens below; slot 1 blue between two reds; slot 13 red
-        using Game game = Game.Play(Shared.Prive(), 100, Shared.PlayerNode(), "0|red|10|1|blue|10|2|red|10|5|blue|10|8|green|10|9|green|10|10|green|10|13|red|10|14|green|10");
-        SearChingBox Box(int slot) => GM.PM.myPlayers[slot].GetComponentInChildren<SearChingBox>();
-        Assert.Equal(new[] { BC.blue, BC.green }, Box(5).CheckColor());
-        Assert.Equal(3, Box(1).DragColorCheck(BC.red, Box(13))); // red dropped on slot 1 joins slots 0 and 2
-        Assert.Equal(BC.red, GM.PM.myPlayers[13].myColor);
-        ColorGrid grid = Scenes.Made.First(o => o.name == "ColorGrid").GetComponent<ColorGrid>();
-        grid.gameObject.SetActive(true);
-        Assert.True(grid.CreateBlind.activeSelf);
-        grid.MaxColorCheck(Box(5).CheckColor());
-        Assert.Equal(new[] { BC.green, BC.blue }, grid.Colors.Where(c => c.blind.gameObject.activeSelf).Select(c => c.myColor));
-        grid.ColorIconSetting(BC.yellow);
-        Assert.Equal("cureIcon", grid.Colors[1]._childSprite.spriteName);
-        grid.ColorNodePos(GM.PM.color_Grid.ColorPos(GM.PM.myPlayerSlots[0]));
-        Assert.Equal(new Vector3(-80, 0, 0), grid.Colors[3].transform.localPosition);
+        using Game game = Game.Play(Shared.Prive(), 5000, Shared.PlayerNode(), "0|red|10|1|red|10|2|yellow|10|3|blue|10|8|red|10|10|red|10");
+        string screen = game.Run("tap slot4");
+        Assert.Contains("ColorGrid/money_Label: 1,400", screen);
+        Assert.True(GM.touchEvent.colorGrid.Colors[0].blind.gameObject.activeSelf); // red would join slots 0, 1 and 8
+        screen = game.Run("tap red", "tap CreateObj");
+        Assert.Contains(" 4 dead,", screen);
+        screen = game.Run("tap green", "tap CreateObj");
+        Assert.Contains("prive_label: 3,600", screen);
+        Assert.Contains(" 4 green 10,", screen);
+        screen = game.Run("tap slot4", "tap blue", "tap CureObj");
+        Assert.Contains("prive_label: 3,100", screen);
+        Assert.Contains(" 4 blue 10,", screen);
+        screen = game.Run("drag slot4 slot15", "drag slot10 slot5");
+        Assert.Contains(" 4 dead, 5 dead,", screen);
+        Assert.Contains(" 10 red 10,", screen);
+        Assert.Contains(" 15 blue 10", screen);
+        game.Run("ButtonAction.GameHome", "wait 1");
+        Assert.Equal("0|red|10|1|red|10|2|yellow|10|3|blue|10|8|red|10|10|red|10|15|blue|10", ObscuredPrefs.GetString(Shared.PlayerNode()));
     }
 }

@@ -146,6 +146,19 @@ public class RuleTests
     }
 
     [Fact]
+    public void Touch_DoesNothingWithTouchOffOrDuringAWave()
+    {
+        using Game game = Game.Play();
+        string board = game.Run().Split('\n').Last();
+        string screen = game.Run("UI_root.ExplainOpen", "tap slot5", "drag slot0 slot5");
+        Assert.DoesNotContain("ColorGrid/", screen);
+        Assert.EndsWith(board, screen);
+        screen = game.Run("UI_root.ExplainClose", "wait 1", "GameManager.GameStart", "tap slot5", "drag slot0 slot5");
+        Assert.DoesNotContain("ColorGrid/", screen);
+        Assert.EndsWith(board, screen);
+    }
+
+    [Fact]
     public void Save_WritesLiveUnitsAsNodeColourHp_AndRestartLoadsThem()
     {
         using Game game = Game.Play();
