@@ -100,8 +100,9 @@ public class TouchEvent : MonoBehaviour
         _openSlot = slot;
         _selectColor = GameManager.BulletColor.none;
         colorGrid.transform.position = slot.transform.position;
-        colorGrid.gameObject.SetActive(true);
+        // Placed before it opens, as a shaking button returns to where it was when enabled.
         colorGrid.ColorNodePos(PM.color_Grid.ColorPos(slot));
+        colorGrid.gameObject.SetActive(true);
         colorGrid.MaxColorCheck(slot.GetItem().GetComponentInChildren<SearChingBox>().CheckColor());
         colorGrid.money_Label.text = string.Format("{0}", GameManager.getCommaPrice(PM.GetCreateNeedMoney()));
         colorGrid.cure_Label.text = string.Format("{0}", GameManager.getCommaPrice(PM.GetChangeNeedMoney()));

@@ -146,11 +146,15 @@ public class RuleTests
     }
 
     [Fact]
-    public void Touch_DoesNothingWithTouchOffOrDuringAWave()
+    public void Touch_RefusedShortOfMoney_AndDoesNothingWithTouchOffOrDuringAWave()
     {
-        using Game game = Game.Play();
+        using Game game = Game.Play(Shared.Prive(), 100, Shared.PlayerNode(), "0|red|10");
         string board = game.Run().Split('\n').Last();
-        string screen = game.Run("UI_root.ExplainOpen", "tap slot5", "drag slot0 slot5");
+        string screen = game.Run("tap slot5", "tap red", "tap CreateObj");
+        Assert.True(Game.GM.touchEvent.colorGrid.CreateBlind.activeSelf);
+        Assert.Contains("prive_label: 100", screen);
+        Assert.EndsWith(board, screen);
+        screen = game.Run("tap slot5", "UI_root.ExplainOpen", "tap slot5", "drag slot0 slot5");
         Assert.DoesNotContain("ColorGrid/", screen);
         Assert.EndsWith(board, screen);
         screen = game.Run("UI_root.ExplainClose", "wait 1", "GameManager.GameStart", "tap slot5", "drag slot0 slot5");
