@@ -80,9 +80,10 @@ public class TouchEvent : MonoBehaviour
     {
         foreach (Collider2D col in Physics2D.OverlapPointAll(TouchPoint()))
         {
-            if (col.GetComponent<PlayerSlot>() != null)
+            PlayerSlot slot = col.GetComponent<PlayerSlot>();
+            if (slot != null)
             {
-                return col.GetComponent<PlayerSlot>();
+                return slot;
             }
         }
         return null;

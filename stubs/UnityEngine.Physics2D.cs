@@ -66,8 +66,8 @@ namespace UnityEngine
             foreach (GameObject root in Engine.Roots())
                 foreach (BoxCollider box in root.GetComponentsInChildren<BoxCollider>())
                 {
-                    float t = Enter(ray, box);
-                    if (box.on && t < nearest)
+                    float t = box.on ? Enter(ray, box) : float.MaxValue;
+                    if (t < nearest)
                     {
                         nearest = t;
                         hit.collider = box;
@@ -122,9 +122,7 @@ namespace UnityEngine
 
         internal static void Step()
         {
-            List<Shape> shapes = new List<Shape>();
-            foreach (GameObject root in Engine.Roots())
-                Gather(root, shapes);
+            List<Shape> shapes = Shapes();
             List<(Collider2D, Collider2D)> now = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < shapes.Count; i++)
                 for (int j = i + 1; j < shapes.Count; j++)
@@ -170,11 +168,17 @@ namespace UnityEngine
         /// <summary>Every enabled 2D collider on an active object that holds the point.</summary>
         public static Collider2D[] OverlapPointAll(Vector2 point)
         {
+            Shape at = new Shape { circle = true, center = point };
+            return Shapes().FindAll(s => Overlap(at, s)).ConvertAll(s => s.c).ToArray();
+        }
+
+        /// <summary>The enabled 2D colliders on active objects, as shapes in the world.</summary>
+        static List<Shape> Shapes()
+        {
             List<Shape> shapes = new List<Shape>();
             foreach (GameObject root in Engine.Roots())
                 Gather(root, shapes);
-            Shape at = new Shape { circle = true, center = point };
-            return shapes.FindAll(s => Overlap(at, s)).ConvertAll(s => s.c).ToArray();
+            return shapes;
         }
 
         static void Gather(GameObject g, List<Shape> shapes)
