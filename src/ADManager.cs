@@ -25,6 +25,11 @@ public class ADManager : MonoBehaviour
 
     private const string AndroidID = "YOUR_IRONSOURCE_ANDROID_APP_KEY";
     private const string IosID = "YOUR_IRONSOURCE_IOS_APP_KEY";
+#if UNITY_IOS
+    private const string AppKey = IosID;
+#else
+    private const string AppKey = AndroidID;
+#endif
 
     [SerializeField]
     private GoogleAnalyticsV3 googleAnalytics;
@@ -37,16 +42,17 @@ public class ADManager : MonoBehaviour
     private BannerState bannerState = BannerState.HIDE;
 
     /// <summary>
-    /// Field initialisers run during object construction, where Unity doesn't allow most engine API
-    /// calls.
+    /// Read in Awake: field initialisers run during object construction, where Unity doesn't allow
+    /// most engine API calls.
     /// </summary>
-    private string uniqueUserId = SystemInfo.deviceUniqueIdentifier;
+    private string uniqueUserId;
 
     void Awake()
     {
         if (Instance == null)
         {
             Instance = this;
+            uniqueUserId = SystemInfo.deviceUniqueIdentifier;
             DontDestroyOnLoad(gameObject);
             tracker = gameObject.AddComponent<PercentTracker>();
         }
@@ -68,14 +74,13 @@ public class ADManager : MonoBehaviour
         IronSource.Agent.setUserId(SystemInfo.deviceUniqueIdentifier);
         if(!IsNoAds())
         {
-            // The Android key is the one passed to init on every platform here.
-            IronSource.Agent.init(ADManager.AndroidID, IronSourceAdUnits.REWARDED_VIDEO,
+            IronSource.Agent.init(ADManager.AppKey, IronSourceAdUnits.REWARDED_VIDEO,
            IronSourceAdUnits.BANNER, IronSourceAdUnits.INTERSTITIAL);
         }
         else
         {
             // With ad removal only rewarded video is initialised, so rewarded offers still work.
-            IronSource.Agent.init(ADManager.AndroidID, IronSourceAdUnits.REWARDED_VIDEO);
+            IronSource.Agent.init(ADManager.AppKey, IronSourceAdUnits.REWARDED_VIDEO);
        }        
         
         IronSource.Agent.shouldTrackNetworkState(true);
@@ -257,7 +262,7 @@ public class ADManager : MonoBehaviour
         {
             // With no video ready the SDK is initialised again and a show is tried at once.
             IronSource.Agent.setUserId(SystemInfo.deviceUniqueIdentifier);
-            IronSource.Agent.init(ADManager.AndroidID, IronSourceAdUnits.REWARDED_VIDEO);
+            IronSource.Agent.init(ADManager.AppKey, IronSourceAdUnits.REWARDED_VIDEO);
             IronSource.Agent.showRewardedVideo();
         }
     }
@@ -312,6 +317,7 @@ public class ADManager : MonoBehaviour
     #region REWARDED_AD_EVENT
     void RewardedVideoAdRewardedEvent(IronSourcePlacement placement)
     {
+        onReward.Invoke();
     }
 
     #endregion
@@ -358,7 +364,6 @@ public class ADManager : MonoBehaviour
     // Indicates that the ad has closed
     void RewardedVideoAdClosedEvent()
     {
-        onReward.Invoke();
         tracker.triggerSeeAdsReward();
 
     }

@@ -348,7 +348,7 @@ public class BattleAction : MonoBehaviour
         }
         else
         {
-            skill.SKillServe(plusLevel);
+            skill.SKillServe(count);
         }
     }
 

@@ -30,7 +30,7 @@ public class Blue_Ice : Skill {
         range += ((float)_level / 2);
         _col.radius = range;
        
-		int redus = (int)range * 3;
+		int redus = (int)(range * 3);
 
 		_sprite.width = redus + 30;
 		_sprite.height = redus;

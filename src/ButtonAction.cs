@@ -402,14 +402,14 @@ public class ButtonAction : MonoBehaviour
         Application.Quit();
     }
     /// <summary>
-    /// Touch is re-enabled only when neither the main window nor the game-over screen is showing,
-    /// since both keep input off.
+    /// Time and touch come back only when the pause panel isn't showing; touch also stays off while
+    /// the main window or the game-over screen shows, since both keep input off.
     /// </summary>
     public void QuitNo()// 게임 종류 화면 취소 버튼
     {
-        Time.timeScale = 1;
+        Time.timeScale = Singleton<GameManager>.Instance._PauseObj.activeSelf ? 0 : 1;
         Singleton<GameManager>.Instance.QuitObj.SetActive(false);
-        if (!Singleton<GameManager>.Instance.mainWindows.gameObject.activeSelf && !Singleton<GameManager>.Instance._uiRoot.GameOverObj.activeSelf)
+        if (!Singleton<GameManager>.Instance.mainWindows.gameObject.activeSelf && !Singleton<GameManager>.Instance._uiRoot.GameOverObj.activeSelf && !Singleton<GameManager>.Instance._PauseObj.activeSelf)
             Singleton<GameManager>.Instance.touchEvent.enabled = true;
     }
 

@@ -21,10 +21,10 @@ public class Color_BossCircle : MonoBehaviour
     }
     IEnumerator E_AddSoul()
     {
-        // The flag is set only after one frame, so AddSoul calls in that same frame can start
-        // overlapping pulses.
-        yield return null;
+        // The flag is set before the first frame passes, so AddSoul calls in that same frame are
+        // ignored too.
         isAddsoul = true;
+        yield return null;
         for (int n = 0; n < circles.Length; n++)
         {
             // Every child UISprite must carry a TweenAlpha.

@@ -124,6 +124,7 @@ public class Color_LineCreate : MonoBehaviour
                 
             yield return null;
         }
+        sameColor = false;
 
         // Once play starts, the coloured line drains fully before deciding whether this link takes
         // part.

@@ -13,14 +13,14 @@ public class CreateEnemy_Way : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// count is reset even when a wave is already running, which cuts the running line wave short.
+	/// count is reset only when a new wave starts, so a running wave keeps its cycles.
 	/// </summary>
 	public void CreateLineEnemy(int cycleCount, float speed)
 	{
-		count = 0;
 		// isCreate allows only one wave per spawner at a time; calls made while a wave runs are
 		// ignored.
 		if (!isCreate) {
+			count = 0;
 			StartCoroutine (E_CreateLine (cycleCount, speed));
 		}
 	}
@@ -206,7 +206,8 @@ public class CreateEnemy_Way : MonoBehaviour {
 				EnemyColor _enemy = CreateEnemyObject ();
 
 				_enemy.hp = Singleton<GameManager> .Instance.Battle_Action.EnemyWaveHp ();
-				_mBoss.isBoss = false;
+				_enemy.isBoss = false;
+				_enemy.type = 0;
 
 				Transform pararTr = _enemy.transform.parent;
 				_enemy.transform.parent = _mBoss.transform;

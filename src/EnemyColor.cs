@@ -411,14 +411,14 @@ public class EnemyColor : MonoBehaviour
     bool isPoison;
     float poisonLateTime;
     float poisonEndTime = 5f;
+    Coroutine poisonDamage;
     public void Poison()
     {
         if (isPoison)
         {
             poisonEndTime += 3f;
-            // This condition can never be true, so each re-poison only adds 3 seconds to the end
-            // time, with no cap.
-            if (poisonEndTime > poisonEndTime + 3f)
+            // Each re-poison adds 3 seconds to the end time, up to 8.
+            if (poisonEndTime > 8f)
             {
                 poisonEndTime = 8f;
             }
@@ -434,7 +434,7 @@ public class EnemyColor : MonoBehaviour
             if (hp > 0)
             {
                 StartCoroutine(E_poison());
-                StartCoroutine(E_poisionDamage());
+                poisonDamage = StartCoroutine(E_poisionDamage());
             }
         }
     }
@@ -450,9 +450,9 @@ public class EnemyColor : MonoBehaviour
                 poisonLateTime = 0f;
                 isPoison = false;
                 _Poison.gameObject.SetActive(false);
-                // StopCoroutine is given a fresh enumerator here, not the one that is running. The
-                // damage loop stops because isPoison is now false and it exits on its next check.
-                StopCoroutine(E_poisionDamage());
+                // The running damage loop is stopped, so a poison applied again before its next
+                // tick does not leave it running beside a new one.
+                StopCoroutine(poisonDamage);
             }
             else
             {
@@ -550,7 +550,7 @@ public class EnemyColor : MonoBehaviour
         {
             isPoison = false;
             poisonLateTime = 0f;
-            poisonEndTime = 0f;
+            poisonEndTime = 5f;
         }
 
         if (progressBar != null)

@@ -242,12 +242,14 @@ public class EnemyManager : MonoBehaviour
 
 	/// <summary>
 	/// isCreate stays true while this runs so DestroyEnemy does not clear the wave before spawning
-	/// starts; non-boss patterns run as separate coroutines and the flag is reset on exit.
+	/// starts; non-boss patterns run as separate coroutines that reset the flag when their spawning
+	/// ends, and the boss wave resets it on exit.
 	/// </summary>
 	IEnumerator E_CreateEnemy(int wavePattern, int enemyCount, int cycleCount)
 	{
 		isCreate = true;
 		if (wavePattern != 8){
+			_totalCount = 0;
 			switch (wavePattern)
 			{
 				case 1:
@@ -275,15 +277,14 @@ public class EnemyManager : MonoBehaviour
 			}
 			float _GameTimer = 0f;
 			int _allCount = 0;
-			_totalCount = 0;
 
-			// Pattern 1 spawns exactly enemyCount; the others are counted as 15 per cycle, so with
-			// 4 cycles the label shows 60.
+			// Pattern 1 spawns exactly enemyCount and pattern 7 counts its big enemies itself; the
+			// others are counted as 15 per cycle, so with 4 cycles the label shows 60.
 			if (wavePattern == 1)
 			{
 				_totalCount += enemyCount;
 			}
-			else
+			else if (wavePattern != 7)
 			{
 				/// 스폰  마리
 				_totalCount += (cycleCount * 15);
@@ -291,6 +292,7 @@ public class EnemyManager : MonoBehaviour
 
 			Singleton<GameManager>.Instance._uiRoot.enemyCount_label.gameObject.SetActive(true);
 			Singleton<GameManager>.Instance.EnemyDeadCountView(0, _totalCount);
+			yield break;
 		}
 		else
 		{
@@ -469,6 +471,7 @@ public class EnemyManager : MonoBehaviour
 		{
 			count = 2;
 		}
+		_totalCount += count;
 
 		for (int i = 0; i < count; i++)
 		{
@@ -559,8 +562,8 @@ public class EnemyManager : MonoBehaviour
 	#region - Unity Enemy Pattern
 
 	/// <summary>
-	/// Uses spawners 0, 1, 2 (the skip after 3 never matters in three steps) and then waits on
-	/// spawner 3, the index reached after the loop.
+	/// Uses spawners 0, 1, 2 (the skip after 3 never matters in three steps) and then waits until
+	/// no spawner is still creating.
 	/// </summary>
 	IEnumerator E_CreateUnityEnemy(int _cycleCount, float distance)
 	{
@@ -590,7 +593,7 @@ public class EnemyManager : MonoBehaviour
 
 		}
 
-		while (_StartTrans[CurrentIndex].isCreate.Equals(true))
+		while (_StartTrans.Any(t => t.isCreate))
 		{
 			yield return null;
 		}
@@ -627,7 +630,7 @@ public class EnemyManager : MonoBehaviour
 			}
 		}
 
-		while (_StartTrans[CurrentIndex].isCreate.Equals(true))
+		while (_StartTrans.Any(t => t.isCreate))
 		{
 			yield return null;
 		}
@@ -686,7 +689,7 @@ public class EnemyManager : MonoBehaviour
 			}
 		}
 
-		while (_StartTrans[CurrentIndex].isCreate.Equals(true))
+		while (_StartTrans.Any(t => t.isCreate))
 		{
 			yield return null;
 		}

@@ -42,15 +42,14 @@ public class GameObject_Alpha : MonoBehaviour {
 
             if (rateTime <= 3f)
             {
-                // The direction flips each frame while alpha is below 1, so the panel climbs to 1
-                // and then flickers there, not a full blink.
+                // The direction flips at each end, so the panel blinks between From and 1.
                 if (istoggle){
                     _panel.alpha += 1f * Time.deltaTime;
                 }
                 else{ _panel.alpha -= 1f * Time.deltaTime; }
 
                 if (_panel.alpha >= to) { istoggle = false; }
-                else { istoggle = true; }
+                else if (_panel.alpha <= From) { istoggle = true; }
 
             }
             else

@@ -192,6 +192,7 @@ public class MainWindows : MonoBehaviour {
 
 	public void Store()
 	{
+		CancelInvoke ("StoreObjOff");
 		_shopTp.from = shopIn;
 		_shopTp.to = shopOut;
 		_StoreCanclePos.from = shopCancleOut;

@@ -239,7 +239,7 @@ public class PlayerManager : MonoBehaviour
 				}
 			}
 		}
-		return _player;
+		return gobj != null ? gobj.GetComponent<Player>() : null;
 	}
 
 	/// <summary>

@@ -152,7 +152,7 @@ public class SearChingBox : MonoBehaviour {
 			{
 				if(this._myPlayer.myColor == _CloseSearchBoxList[i]._Player.myColor)
 				{
-					_count += _CloseSearchBoxList[i].SecondCheckColor(_count, _scb);
+					_count = _CloseSearchBoxList[i].SecondCheckColor(_count, _scb);
 				}			
 			}
 		}
@@ -236,7 +236,7 @@ public class SearChingBox : MonoBehaviour {
 		{
 			if(this._myPlayer.myColor == _CloseSearchBoxList[i]._Player.myColor)
 			{
-				_count += _CloseSearchBoxList[i].SecendChangeCheckColor(_count, _scb);
+				_count = _CloseSearchBoxList[i].SecendChangeCheckColor(_count, _scb);
 			}
 		}
 		

@@ -52,10 +52,15 @@ public class SoundManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// Starts as_BGM only when it is idle, so repeated calls never restart the track.
+	/// Switches as_BGM to the requested track, and starts it only when it is idle, so repeated calls
+	/// for the same track never restart it.
 	/// </summary>
 	public void BGMPlay(AudioClip _clip)
 	{
+		if (as_BGM.clip != _clip) {
+			as_BGM.Stop ();
+			as_BGM.clip = _clip;
+		}
 		if (!as_BGM.isPlaying) {
 			as_BGM.Play ();
 		}

@@ -153,14 +153,13 @@ public class UI_root : MonoBehaviour {
         {
             if (Singleton<GameManager>.Instance.SL._isNoADS)
             {
-                _topTween.to = bannerTopToggleIn;
+                _topTween.from = bannerTopToggleIn;
             }
             else
             {
-                _topTween.to = unbannerTopToggleIn;
+                _topTween.from = unbannerTopToggleIn;
             }
-            // This assignment replaces the banner-dependent value chosen just above, so the
-            // slide-out always ends at 700.
+            // The slide-out starts at the banner-dependent rest position and always ends at 700.
             _topTween.to = topToggleOut;
             
         }
@@ -412,11 +411,13 @@ public class UI_root : MonoBehaviour {
         }
         else
         {
-            // The hide tween is set up but not restarted here; the object is turned off 2 s later
-            // by E_bossEffectOff.
+            // The hide tween slides the banner out; the object is turned off 2 s later by
+            // E_bossEffectOff.
             _tp[0].from = Vector3.zero;
             _tp[0].to = new Vector3(-900f, 0f, 0f);
             _tp[0].duration = 0.5f;
+            _tp[0].ResetToBeginning();
+            _tp[0].enabled = true;
 
             Invoke("E_bossEffectOff", 2f);
         }
@@ -570,6 +571,7 @@ public class UI_root : MonoBehaviour {
     /// </summary>
     public void ExplainOpen()
     {
+        CancelInvoke("ColorExplain_obj_off");
         TweenScale _scale = ColorExplainObj.GetComponentInChildren<TweenScale>();
         _scale.from = new Vector3(0.1f, 0.1f, 0.1f);
         _scale.to = new Vector3(1f, 1f, 1f);

@@ -205,10 +205,14 @@ namespace UnityEngine
                     r.done = true;
         }
 
+        public void StopCoroutine(Coroutine routine) { routine.done = true; }
+
         public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
         /// <summary>Calls the method by name after that many seconds of scaled time.</summary>
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending(this, methodName, Engine.time + time)); }
+
+        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(p => p.owner == this && p.method == methodName); }
     }
 
     public class Transform : Component

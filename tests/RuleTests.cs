@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Linq;
+using System.Reflection;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
@@ -16,7 +18,7 @@ public class RuleTests
     [InlineData(18, "0/80")] // up to 8
     [InlineData(2, "0/60")]  // even wave % 5: a spawner pattern, 4 cycles of 15
     [InlineData(4, "0/90")]  // 6 cycles
-    [InlineData(5, "0/15")]  // fifth wave: big enemies, one cycle
+    [InlineData(5, "0/2")]   // fifth wave: the big enemies it spawns, 2 up to wave 20
     public void WaveStart_CountsEnemiesOfThePattern(int wave, string count)
     {
         using Game game = Game.Play(Shared.Wave_Lv(), wave);
@@ -37,6 +39,50 @@ public class RuleTests
         using Game game = Game.Play(Shared.Wave_Lv(), wave);
         game.Run("GameManager.GameStart");
         Assert.Equal(hp, Game.GM.EM._enemys[0].hp);
+    }
+
+    [Theory]
+    [InlineData(1)] // one by one
+    [InlineData(2)] // crosses from three spawners
+    [InlineData(3)] // lines from three spawners
+    [InlineData(4)] // clusters from three spawners
+    public void Wave_IsNotClearedWhileItsPatternStillSpawns(int pattern)
+    {
+        using Game game = Game.Play();
+        EnemyManager em = Game.GM.EM;
+        Game.GM.isPlay = true;
+        MethodInfo start = typeof(EnemyManager).GetMethod("E_CreateEnemy", BindingFlags.Instance | BindingFlags.NonPublic);
+        em.StartCoroutine((IEnumerator)start.Invoke(em, new object[] { pattern, 20, 2 }));
+        foreach (EnemyColor enemy in em._enemys.ToList())
+            em.DestroyEnemy(enemy, true);
+        game.Run("wait 0.1");
+        Assert.Equal(1, Game.GM.wave);
+        Assert.True(Game.GM.isPlay);
+    }
+
+    [Fact]
+    public void Poison_LastsFiveSecondsOnAReusedEnemy_AndPoisonAgainRunsOneDamageLoop()
+    {
+        using Game game = Game.Play();
+        EnemyColor enemy = Game.GM.pool_bundle.GetEnemy().GetComponent<EnemyColor>();
+        enemy.transform.localPosition = new Vector3(0f, 600f, 0f);
+        enemy.hp = 100000;
+        enemy.Poison();
+        game.Run("wait 0.75");
+        int tick = 100000 - enemy.hp;
+        Assert.True(tick > 0);
+        enemy.gameObject.SetActive(false); // back in the pool, then used again
+        enemy.gameObject.SetActive(true);
+        enemy.hp = 100000;
+        enemy.Poison();
+        float poisoned = 0f;
+        for (; enemy._Poison.gameObject.activeSelf && poisoned < 10f; poisoned += Program.Frame)
+            Host.Step(Program.Frame);
+        Assert.InRange(poisoned, 4.9f, 5.2f);
+        int hp = enemy.hp; // poisoned again before the last loop's next tick
+        enemy.Poison();
+        game.Run("wait 1.1");
+        Assert.Equal(2 * tick, hp - enemy.hp);
     }
 
     [Fact]
@@ -82,7 +128,7 @@ public class RuleTests
     [InlineData(BC.green, BC.blue, 3, 6f)]
     [InlineData(BC.blue, BC.red, 5, 8f)]     // opposites: 6 s on, clamped to 6..8
     [InlineData(BC.yellow, BC.green, 5, 8f)]
-    [InlineData(BC.red, BC.red, 0, 0f)]      // same colour: no grade, no coloured line; the plain line never drains, so no spawning
+    [InlineData(BC.red, BC.red, 0, 7f)]      // same colour: no grade, no coloured line; the plain average, but nothing spawns
     public void Line_PairSetsGradeAndInterval(BC left, BC right, int grade, float interval)
     {
         using Game game = Game.Play(Shared.PlayerNode(), $"0|{left}|10|1|{right}|10");

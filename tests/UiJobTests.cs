@@ -41,6 +41,7 @@ public class UiJobTests
         Assert.Contains("wave_label: [FFB300FF]WAVE[-] 1", screen);
         Assert.Contains("prive_label: 5,000", screen);
         Assert.Contains("[howtoPlayObj]", screen);
+        Assert.Same(Game.GM.SoundManager.InGameBGM, Game.GM.SoundManager.as_BGM.clip);
         Assert.False(Game.GM.touchEvent.enabled);
         Assert.DoesNotContain("[howtoPlayObj]", game.Run("UI_root.HowToPlay_Close"));
         Assert.True(Game.GM.touchEvent.enabled);
@@ -74,6 +75,11 @@ public class UiJobTests
         Assert.Contains("[GamePauseObj]\n[GamePlayPaues]", screen);
         Assert.Contains("enemyCount_label: 0/20", screen);
         Assert.Equal(0f, Time.timeScale);
+        // Backing out of the quit dialog leaves the game paused.
+        screen = game.Run("key Escape", "ButtonAction.QuitNo", "wait 5");
+        Assert.Contains("[GamePauseObj]\n[GamePlayPaues]", screen);
+        Assert.Contains("enemyCount_label: 0/20", screen);
+        Assert.False(Game.GM.touchEvent.enabled);
     }
 
     [Fact]
