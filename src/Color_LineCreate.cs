@@ -304,20 +304,20 @@ public class Color_LineCreate : MonoBehaviour
     /// </summary>
     public void CreateChildColor(GameManager.BulletColor[] _DoubleColor) {
         
-        GameObject obj = Singleton<GameManager>.Instance.pool_bundle.Get_DoubleUnit();
-        obj.transform.position = transform.position;
-        obj.transform.localScale = new Vector3(1, 1, 1);
-        UI2DSprite _sprite = obj.GetComponent<UI2DSprite>();
+        GameObject doubleUnit = Singleton<GameManager>.Instance.pool_bundle.Get_DoubleUnit();
+        doubleUnit.transform.position = transform.position;
+        doubleUnit.transform.localScale = new Vector3(1, 1, 1);
+        UI2DSprite _sprite = doubleUnit.GetComponent<UI2DSprite>();
         _sprite.width = 50;
         _sprite.height = 50;
         Vector3 _pos;
-        GameObject _obj = Singleton<GameManager>.Instance.pool_bundle.GetSoliderColor();
+        GameObject soldierObj = Singleton<GameManager>.Instance.pool_bundle.GetSoliderColor();
         float randomX = UnityEngine.Random.Range(transform.position.x - 0.05f, transform.position.x + 0.05f);
         float randomY = UnityEngine.Random.Range(transform.position.y - 0.05f, transform.position.y + 0.05f);
         _pos = new Vector3(randomX, randomY, 0);
-        _obj.transform.position = transform.position;
-        _obj.transform.localScale = new Vector3(1, 1, 1);
-        SoldierColor _c = _obj.GetComponent<SoldierColor>();
+        soldierObj.transform.position = transform.position;
+        soldierObj.transform.localScale = new Vector3(1, 1, 1);
+        SoldierColor soldier = soldierObj.GetComponent<SoldierColor>();
         int redCount = 0;
         int yellowCount = 0;
         int blueCount = 0;
@@ -346,10 +346,10 @@ public class Color_LineCreate : MonoBehaviour
                 }
             }
         }
-        _c.color_Line = this;
-        _c.SetColor(_DoubleColor,ColorCheck);
+        soldier.color_Line = this;
+        soldier.SetColor(_DoubleColor,ColorCheck);
         // The soldier is tracked so that AllDeadColor can reset it. DeadSoldier removes it again.
-        mySoldier.Add(_c);
+        mySoldier.Add(soldier);
     }
 	/// <summary>
 	/// 플레이어 슬롯이 모두 활성화 되어있는지 체크한다.
@@ -571,94 +571,94 @@ public class Color_LineCreate : MonoBehaviour
                 return 0;
             }
         }
-        int IsActiveColor = 0;
+        int grade = 0;
         // Expects at least two slots. Outside play the grade marker is shown and the sameColor
         // flag is set.
-        GameManager.BulletColor _50pp = _playerslot[0].GetPlayer().myColor;
-        GameManager.BulletColor _100pp = _playerslot[1].GetPlayer().myColor;
+        GameManager.BulletColor firstColor = _playerslot[0].GetPlayer().myColor;
+        GameManager.BulletColor secondColor = _playerslot[1].GetPlayer().myColor;
 
-        if (_50pp == _100pp)
+        if (firstColor == secondColor)
         {
-            IsActiveColor = 0;
+            grade = 0;
         }
         else {
 
-            switch (_50pp)
+            switch (firstColor)
             {
                 case GameManager.BulletColor.red:
-                    if (_100pp == GameManager.BulletColor.red)
+                    if (secondColor == GameManager.BulletColor.red)
                     {
-                        IsActiveColor = 0;
+                        grade = 0;
                     }
-                    if (_100pp == GameManager.BulletColor.yellow)
+                    if (secondColor == GameManager.BulletColor.yellow)
                     {
-                        IsActiveColor = 3;
+                        grade = 3;
                     }
-                    if (_100pp == GameManager.BulletColor.green)
+                    if (secondColor == GameManager.BulletColor.green)
                     {
-                        IsActiveColor = 1;
+                        grade = 1;
                     }
-                    if (_100pp == GameManager.BulletColor.blue)
+                    if (secondColor == GameManager.BulletColor.blue)
                     {
-                        IsActiveColor = 5;
+                        grade = 5;
                     }
 
                         
                     break;
                 case GameManager.BulletColor.yellow:
-                    if (_100pp == GameManager.BulletColor.red)
+                    if (secondColor == GameManager.BulletColor.red)
                     {
-                        IsActiveColor = 3;
+                        grade = 3;
                     }
-                    if (_100pp == GameManager.BulletColor.yellow)
+                    if (secondColor == GameManager.BulletColor.yellow)
                     {
-                        IsActiveColor = 0;
+                        grade = 0;
                     }
-                    if (_100pp == GameManager.BulletColor.green)
+                    if (secondColor == GameManager.BulletColor.green)
                     {
-                        IsActiveColor = 5;
+                        grade = 5;
                     }
-                    if (_100pp == GameManager.BulletColor.blue)
+                    if (secondColor == GameManager.BulletColor.blue)
                     {
-                        IsActiveColor = 1;
+                        grade = 1;
                     }
                     break;
                 case GameManager.BulletColor.blue:
-                    if (_100pp == GameManager.BulletColor.red)
+                    if (secondColor == GameManager.BulletColor.red)
                     {
-                        IsActiveColor = 5;
+                        grade = 5;
                     }
-                    if (_100pp == GameManager.BulletColor.yellow)
+                    if (secondColor == GameManager.BulletColor.yellow)
                     {
-                        IsActiveColor = 1;
+                        grade = 1;
                     }
-                    if (_100pp == GameManager.BulletColor.green)
+                    if (secondColor == GameManager.BulletColor.green)
                     {
-                        IsActiveColor = 3;
+                        grade = 3;
                     }
-                    if (_100pp == GameManager.BulletColor.blue)
+                    if (secondColor == GameManager.BulletColor.blue)
                     {
-                        IsActiveColor = 0;
+                        grade = 0;
                     }
 
                     break;
                 case GameManager.BulletColor.green:
 
-                    if (_100pp == GameManager.BulletColor.red)
+                    if (secondColor == GameManager.BulletColor.red)
                     {
-                        IsActiveColor = 1;
+                        grade = 1;
                     }
-                    if (_100pp == GameManager.BulletColor.yellow)
+                    if (secondColor == GameManager.BulletColor.yellow)
                     {
-                        IsActiveColor = 5;
+                        grade = 5;
                     }
-                    if (_100pp == GameManager.BulletColor.green)
+                    if (secondColor == GameManager.BulletColor.green)
                     {
-                        IsActiveColor = 0;
+                        grade = 0;
                     }
-                    if (_100pp == GameManager.BulletColor.blue)
+                    if (secondColor == GameManager.BulletColor.blue)
                     {
-                        IsActiveColor = 3;
+                        grade = 3;
                     }
 
                     break;
@@ -680,21 +680,21 @@ public class Color_LineCreate : MonoBehaviour
                 Vector2 pos = transform.position;
                 pos.y += 0.03f;
                 m_ColorGrade.transform.position = pos;
-                if (IsActiveColor == 3)
+                if (grade == 3)
                 {
                     LineUpSprite.gameObject.SetActive(true);
                     LineDownSprite.gameObject.SetActive(true);
                     sameColor = false;
                     m_ColorGrade.ColorOn(3);
                 }
-                else if (IsActiveColor == 5)
+                else if (grade == 5)
                 {
                     LineUpSprite.gameObject.SetActive(true);
                     LineDownSprite.gameObject.SetActive(true);
                     sameColor = false;
                     m_ColorGrade.ColorOn(5);
                 }
-                else if (IsActiveColor == 1)
+                else if (grade == 1)
                 {
                     LineUpSprite.gameObject.SetActive(true);
                     LineDownSprite.gameObject.SetActive(true);
@@ -710,7 +710,7 @@ public class Color_LineCreate : MonoBehaviour
             }
         }
 
-        return IsActiveColor;
+        return grade;
     }
     void OnTriggerEnter2D(Collider2D other)
     {

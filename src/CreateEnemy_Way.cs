@@ -111,7 +111,7 @@ public class CreateEnemy_Way : MonoBehaviour {
 
 				// The enemy is parented to the spawner for local placement, then returned to its
 				// previous parent with its world position kept.
-				Transform pararTr = _enemy.transform.parent;
+				Transform parentTr = _enemy.transform.parent;
 				_enemy.transform.parent = this.transform;
 				_enemy.transform.localPosition = Vector2.zero;
 
@@ -151,7 +151,7 @@ public class CreateEnemy_Way : MonoBehaviour {
 				}
 			
 				_enemy.transform.localPosition = new Vector2 (x, y);
-				_enemy.transform.parent = pararTr;
+				_enemy.transform.parent = parentTr;
 
 			}
 			count--;
@@ -209,7 +209,7 @@ public class CreateEnemy_Way : MonoBehaviour {
 				_enemy.isBoss = false;
 				_enemy.type = 0;
 
-				Transform pararTr = _enemy.transform.parent;
+				Transform parentTr = _enemy.transform.parent;
 				_enemy.transform.parent = _mBoss.transform;
 				_enemy.transform.localPosition = Vector2.zero;
 
@@ -227,7 +227,7 @@ public class CreateEnemy_Way : MonoBehaviour {
 					y = 0;
 				}
 				_enemy.transform.localPosition = new Vector2 (x, y);
-				_enemy.transform.parent = pararTr;
+				_enemy.transform.parent = parentTr;
 
 			}
 			count--;
@@ -245,10 +245,10 @@ public class CreateEnemy_Way : MonoBehaviour {
 	/// </summary>
 	EnemyColor CreateEnemyObject()
 	{
-		GameObject _mBoss = Singleton<GameManager>.Instance.pool_bundle.GetEnemy ();
-		_mBoss.transform.localScale = new Vector3 (1, 1, 1);
+		GameObject _enemyObj = Singleton<GameManager>.Instance.pool_bundle.GetEnemy ();
+		_enemyObj.transform.localScale = new Vector3 (1, 1, 1);
 
-		EnemyColor _mColor = _mBoss.GetComponent<EnemyColor> ();
+		EnemyColor _mColor = _enemyObj.GetComponent<EnemyColor> ();
 
 		Singleton<GameManager>.Instance.EM._enemys.Add (_mColor);
 

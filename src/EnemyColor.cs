@@ -50,9 +50,9 @@ public class EnemyColor : MonoBehaviour
                 // The boss collider becomes a trigger so that it passes through and still fires
                 // OnTriggerEnter2D.
                 _col.isTrigger = true;
-                int num = 2;
-                string outLine = string.Format("boss{0}", num);
-                string mid = string.Format("boss{0}_1", num);
+                int spriteNumber = 2;
+                string outLine = string.Format("boss{0}", spriteNumber);
+                string mid = string.Format("boss{0}_1", spriteNumber);
                 bossOutLine.spriteName = outLine;
                 bossMid.spriteName = mid;
                 bossOutLine.width = 234;
@@ -91,9 +91,9 @@ public class EnemyColor : MonoBehaviour
                     Normal.gameObject.SetActive(false);
                     Boss.gameObject.SetActive(true);
                     _col.isTrigger = true;
-                    int num = 1;
-                    string outLine = string.Format("boss{0}", num);
-                    string mid = string.Format("boss{0}_1", num);
+                    int spriteNumber = 1;
+                    string outLine = string.Format("boss{0}", spriteNumber);
+                    string mid = string.Format("boss{0}_1", spriteNumber);
 
                     if (progressBar != null)
                     {
@@ -209,9 +209,9 @@ public class EnemyColor : MonoBehaviour
                     if (transform.localRotation != Quaternion.identity)
                         transform.localRotation = Quaternion.identity;
 
-                    var v2 = Singleton<GameManager>.Instance.transform.position - transform.position;
-                    v2.Normalize();
-                    transform.Translate(v2 * Time.deltaTime * 0.3f);
+                    var dir = Singleton<GameManager>.Instance.transform.position - transform.position;
+                    dir.Normalize();
+                    transform.Translate(dir * Time.deltaTime * 0.3f);
                 }
                 else
                 {
@@ -226,8 +226,7 @@ public class EnemyColor : MonoBehaviour
                     {
                         if (rateTime > 5f)
                         {
-                            int num = Random.Range(0, 3);
-                            if (num == 0)
+                            if (Random.Range(0, 3) == 0)
                             {
                                 if (transform.localPosition.x > 0f)
                                 {
@@ -272,13 +271,13 @@ public class EnemyColor : MonoBehaviour
 
                     // The orbit is kept inside the camera's pixel half-width horizontally, and
                     // between 0 and the pixel half-height vertically.
-                    var scal = transform.localPosition;
-                    scal.x = Mathf.Clamp(transform.localPosition.x,
+                    var localPos = transform.localPosition;
+                    localPos.x = Mathf.Clamp(transform.localPosition.x,
                         -Singleton<GameManager>.Instance.GameCamera.pixelWidth * 0.5f,
                         Singleton<GameManager>.Instance.GameCamera.pixelWidth * 0.5f);
-                    scal.y = Mathf.Clamp(transform.localPosition.y, 0f,
+                    localPos.y = Mathf.Clamp(transform.localPosition.y, 0f,
                         Singleton<GameManager>.Instance.GameCamera.pixelHeight * 0.5f);
-                    transform.localPosition = scal;
+                    transform.localPosition = localPos;
                 }
             }
             else
@@ -321,14 +320,13 @@ public class EnemyColor : MonoBehaviour
                             // on its target.
                             if (transform.localPosition.y < 100f)
                             {
-                                var v2 = _targetTrans.position - transform.position;
-                                v2.Normalize();
-                                transform.Translate(v2 * Time.deltaTime * speed * Singleton<GameManager>.Instance.GameSpeed);
+                                var dir = _targetTrans.position - transform.position;
+                                dir.Normalize();
+                                transform.Translate(dir * Time.deltaTime * speed * Singleton<GameManager>.Instance.GameSpeed);
                             }
                             else
                             {
-                                var v2 = Vector3.down;
-                                transform.Translate(v2 * Time.deltaTime * speed * Singleton<GameManager>.Instance.GameSpeed);
+                                transform.Translate(Vector3.down * Time.deltaTime * speed * Singleton<GameManager>.Instance.GameSpeed);
                             }
 
                         }

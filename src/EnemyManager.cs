@@ -66,34 +66,34 @@ public class EnemyManager : MonoBehaviour
 	/// </summary>
 	public void EnemyWarning()
 	{
-		int a = 0;
+		int index = 0;
 		if (Singleton<GameManager>.Instance.wave % 10 != 0)
 		{
 
-			a = UnityEngine.Random.Range(0, _StartTrans.Length);
+			index = UnityEngine.Random.Range(0, _StartTrans.Length);
 			for (int i = 0; i < _createIndexCount; i++)
 			{
 
-				if (a == 3)
+				if (index == 3)
 				{
-					a += 2;
+					index += 2;
 				}
-				else if (a == 4)
+				else if (index == 4)
 				{
-					a += 1;
+					index += 1;
 				}
 				else
 				{
-					a += 1;
+					index += 1;
 				}
 
 				// The wrap at 7 assumes _StartTrans has at least 7 entries; a shorter child list
 				// would index past the end.
-				if (a >= 7)
+				if (index >= 7)
 				{
-					a = 0;
+					index = 0;
 				}
-				_StartTrans[a].Warning();
+				_StartTrans[index].Warning();
 			}
 		}
 	}
@@ -151,7 +151,7 @@ public class EnemyManager : MonoBehaviour
 	int GetCycleCount()
 	{
 		int a = Singleton<GameManager>.Instance.wave % 5;
-		int b = 1;
+		int cycleCount = 1;
 		if (a == 0)
 		{
 			if (Singleton<GameManager>.Instance.wave % 10 == 0)
@@ -159,7 +159,7 @@ public class EnemyManager : MonoBehaviour
 			}
 			else
 			{
-				b = 1;
+				cycleCount = 1;
 			}
 		}
 		else
@@ -167,26 +167,26 @@ public class EnemyManager : MonoBehaviour
 
 			if (a <= 2)
 			{
-				b = 4;
+				cycleCount = 4;
 			}
 			else if (a <= 4)
 			{
-				b = 6;
+				cycleCount = 6;
 			}
 			else if (a <= 6)
 			{
-				b = 8;
+				cycleCount = 8;
 			}
 			else if (a <= 8)
 			{
-				b = 10;
+				cycleCount = 10;
 			}
 			else if (a == 9)
 			{
-				b = 12;
+				cycleCount = 12;
 			}
 		}
-		return b;
+		return cycleCount;
 	}
 
 	/// <summary>
@@ -197,16 +197,16 @@ public class EnemyManager : MonoBehaviour
 	{
 		int a = Singleton<GameManager>.Instance.wave % 5;
 
-		int b = 1;
+		int pattern = 1;
 		if (a == 0)
 		{
 			if (Singleton<GameManager>.Instance.wave % 10 == 0)
 			{
-				b = 8;
+				pattern = 8;
 			}
 			else
 			{
-				b = 7;
+				pattern = 7;
 			}
 		}
 		else
@@ -214,15 +214,14 @@ public class EnemyManager : MonoBehaviour
 			if (a % 2 == 1)
 			{
 
-				b = 1;
+				pattern = 1;
 			}
 			else
 			{
-				int randomIndex = UnityEngine.Random.Range(2, 6);
-				b = randomIndex;
+				pattern = UnityEngine.Random.Range(2, 6);
 			}
 		}
-		return b;
+		return pattern;
 	}
 
 	/// <summary>
@@ -319,37 +318,37 @@ public class EnemyManager : MonoBehaviour
 
 					if (_Time > _maxTime)
 					{
-						int a;
+						int spawnCount;
 						if (Singleton<GameManager>.Instance.wave > 70)
 						{
-							a = UnityEngine.Random.Range(5, 10);
+							spawnCount = UnityEngine.Random.Range(5, 10);
 						}
 						else if (Singleton<GameManager>.Instance.wave > 60)
 						{
-							a = UnityEngine.Random.Range(5, 10);
+							spawnCount = UnityEngine.Random.Range(5, 10);
 						}
 						else if (Singleton<GameManager>.Instance.wave > 50)
 						{
-							a = UnityEngine.Random.Range(6, 12);
+							spawnCount = UnityEngine.Random.Range(6, 12);
 						}
 						else if (Singleton<GameManager>.Instance.wave > 40)
 						{
-							a = UnityEngine.Random.Range(4, 12);
+							spawnCount = UnityEngine.Random.Range(4, 12);
 						}
 						else if (Singleton<GameManager>.Instance.wave > 30)
 						{
-							a = UnityEngine.Random.Range(4, 12);
+							spawnCount = UnityEngine.Random.Range(4, 12);
 						}
 						else
 						{
-							a = UnityEngine.Random.Range(5, 12);
+							spawnCount = UnityEngine.Random.Range(5, 12);
 						}
 
-						StartCoroutine(E_NormalCreateEnemy(a));
+						StartCoroutine(E_NormalCreateEnemy(spawnCount));
 
-						int b = UnityEngine.Random.Range(0, 100);
+						int roll = UnityEngine.Random.Range(0, 100);
 
-						if (b > 60)
+						if (roll > 60)
 						{
 							StartCoroutine(E_CreateWidthEnemy(2));
 						}
@@ -404,34 +403,26 @@ public class EnemyManager : MonoBehaviour
 		int Width = Screen.width / 2;
 		int Height = Screen.height / 2;
 
-		int num2 = UnityEngine.Random.Range(0, 2);
-
-		if (num2 == 0)
+		if (UnityEngine.Random.Range(0, 2) == 0)
 		{
-			int num = 0;
 			if (randomPosX >= 0)
 			{
-				num = Width - randomPosX;
-				randomPosX += num;
+				randomPosX = Width;
 			}
 			else
 			{
-				num = -Width - randomPosX;
-				randomPosX += num;
+				randomPosX = -Width;
 			}
 		}
 		else
 		{
-			int num = 0;
 			if (randomPosY >= 0)
 			{
-				num = Height - randomPosY;
-				randomPosY += num;
+				randomPosY = Height;
 			}
 			else
 			{
-				num = -Height - randomPosY;
-				randomPosY += num;
+				randomPosY = -Height;
 			}
 		}
 
@@ -889,14 +880,14 @@ public class EnemyManager : MonoBehaviour
 	{
 		Transform reTrans = null;
 		float distance = 0f;
-		float _distance = 10f;
+		float nearestDistance = 10f;
 		// 솔져 주위 가까운 적 찾아가기.
 		foreach (EnemyColor t in _enemys)
 		{
 			distance = Vector2.Distance(t.transform.position, _SoldierTrans.transform.position);
-			if (distance < 0.1f && distance < _distance)
+			if (distance < 0.1f && distance < nearestDistance)
 			{
-				_distance = distance;
+				nearestDistance = distance;
 				reTrans = t.transform;
 			}
 		}
@@ -909,14 +900,14 @@ public class EnemyManager : MonoBehaviour
 	{
 		Transform reTrans = null;
 		float distance = 0f;
-		float _distance = 10f;
+		float nearestDistance = 10f;
 		// 솔져 주위 가까운 적 찾아가기.
 		foreach (EnemyColor t in _enemys)
 		{
 			distance = Vector2.Distance(t.transform.position, Startpos);
-			if (distance < _distance && distance < _distance)
+			if (distance < nearestDistance && distance < nearestDistance)
 			{
-				_distance = distance;
+				nearestDistance = distance;
 				reTrans = t.transform;
 			}
 		}
@@ -934,10 +925,10 @@ public class EnemyManager : MonoBehaviour
 		GameObject _tempObject = Singleton<GameManager>.Instance.pool_bundle.GetEnemy();
 		_tempObject.transform.localScale = new Vector3(1f, 1f, 1f);
 
-		EnemyColor newEdeath = _tempObject.GetComponent<EnemyColor>();
+		EnemyColor enemy = _tempObject.GetComponent<EnemyColor>();
 
-		_enemys.Add(newEdeath);
+		_enemys.Add(enemy);
 
-		return newEdeath;
+		return enemy;
 	}
 }

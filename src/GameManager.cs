@@ -454,18 +454,18 @@ public class GameManager : Singleton<GameManager>
     /// </summary>
     public void DamageCreate_View(Vector3 StartPos, GameManager.BulletColor color, int damage)
     {
-        GameObject tmpObj = Instantiate(_Damage_Label.gameObject) as GameObject;
-        Damage_View _tmpDamageObj = tmpObj.GetComponent<Damage_View>();
-        _tmpDamageObj.SetDamage(StartPos, color, damage);
-        tmpObj.gameObject.SetActive(true);
+        GameObject labelObj = Instantiate(_Damage_Label.gameObject);
+        Damage_View damageView = labelObj.GetComponent<Damage_View>();
+        damageView.SetDamage(StartPos, color, damage);
+        labelObj.gameObject.SetActive(true);
     }
 
     public void Number_View(Vector3 StartPos, string str)
     {
-        GameObject tmpObj = Instantiate(_Number_Label.gameObject) as GameObject;
-        Damage_View _tmpDamageObj = tmpObj.GetComponent<Damage_View>();
-        _tmpDamageObj.SetNumber(StartPos, str);
-        tmpObj.gameObject.SetActive(true);
+        GameObject labelObj = Instantiate(_Number_Label.gameObject);
+        Damage_View damageView = labelObj.GetComponent<Damage_View>();
+        damageView.SetNumber(StartPos, str);
+        labelObj.gameObject.SetActive(true);
     }
 
     //웨이브 / 골드  업데이트
@@ -765,24 +765,24 @@ public class GameManager : Singleton<GameManager>
     {
         // Reward is wave × 100, for example wave 7 gives 700. The booster share is 10% (70); it is
         // shown on the clear display and added to money with the reward.
-        int _money = Singleton<GameManager>.Instance.wave * 100;
+        int reward = Singleton<GameManager>.Instance.wave * 100;
         int booster = 0;
         if (SL._isCoinBooster)
         {
-            booster = _money / 10;
+            booster = reward / 10;
         }
 
-        _uiRoot.GameCleareActive(_money, booster);
+        _uiRoot.GameCleareActive(reward, booster);
 
-        ClearCoinEffect(_money);
-        CoinNumberPulsStart(_money + booster);
+        ClearCoinEffect(reward);
+        CoinNumberPulsStart(reward + booster);
 
         _uiRoot.UpgradeCheck();
         Singleton<GameManager>.Instance.SoundManager.Play(Singleton<GameManager>.Instance.SoundManager.ui_getcoin, 0.7f);
         SL.Save();
         yield return null;
     }
-    void ClearCoinEffect(int _money)
+    void ClearCoinEffect(int reward)
     {
         // Uses the total money, not the reward. Below 1000 the count is clamped up to 5, and from
         // 1000 it is 10.
@@ -790,7 +790,7 @@ public class GameManager : Singleton<GameManager>
 
         for (int i = 0; i < effectCount; i++)
         {
-            GameObject _coin = Instantiate(_coinObj.gameObject) as GameObject;
+            GameObject _coin = Instantiate(_coinObj.gameObject);
             _coin.transform.parent = _uiRoot.CoinView.transform;
             _coin.transform.localPosition = Vector3.zero;
             _coin.transform.localScale = new Vector3(1, 1, 1);
@@ -804,11 +804,11 @@ public class GameManager : Singleton<GameManager>
     public void CoinNumberPulsStart(long _value)
     {
         m_During = 0.5f;
-        long m_tempMoney = Singleton<GameManager>.Instance.money;
-        long getPrice = Singleton<GameManager>.Instance.money + _value;
+        long prevMoney = Singleton<GameManager>.Instance.money;
+        long newMoney = Singleton<GameManager>.Instance.money + _value;
 
-        Singleton<GameManager>.Instance.money = (int)getPrice;
-        StartCoroutine(CoinUpdateMoveTotime(getPrice, m_tempMoney));
+        Singleton<GameManager>.Instance.money = (int)newMoney;
+        StartCoroutine(CoinUpdateMoveTotime(newMoney, prevMoney));
     }
 
     IEnumerator CoinUpdateMoveTotime(double f_value, double prevPrice)
@@ -824,10 +824,9 @@ public class GameManager : Singleton<GameManager>
 
             // Each frame moves distance × deltaTime / 0.5, so the whole gap is covered in roughly
             // 0.5 s whatever the frame rate.
-            double dis = distance * (Time.deltaTime / 0.5);
-            prevValue = GetMovedValue(prevValue, value, dis);
-            int _prevVa = (int)prevValue;
-            CoinViewUpdate(_prevVa);
+            double step = distance * (Time.deltaTime / 0.5);
+            prevValue = GetMovedValue(prevValue, value, step);
+            CoinViewUpdate((int)prevValue);
 
             if (limitTime < 0)
             {

@@ -193,11 +193,11 @@ public class PlayerManager : MonoBehaviour
 
 	public Transform ClosePlayer(Transform orizinTrans)
 	{
-		Transform gobj = null;
-		float disatce;
+		Transform closest = null;
+		float distance;
 		// Only live, active players closer than 50 units are candidates. Returns null when none
 		// qualify.
-		float temp = 50f;
+		float closestDistance = 50f;
 		for(int i = 0; i < myPlayers.Count; i++)
 		{
 			if(myPlayers[i].gameObject.activeSelf)
@@ -205,24 +205,24 @@ public class PlayerManager : MonoBehaviour
 				Player _p = myPlayers[i].GetComponent<Player>();
 				if(_p.isLive == true)
 				{
-					disatce = Vector2.Distance(orizinTrans.transform.position, _p.transform.position);
-					if(disatce < temp)
+					distance = Vector2.Distance(orizinTrans.transform.position, _p.transform.position);
+					if(distance < closestDistance)
 					{
-						gobj = myPlayers[i].transform;
-						temp = disatce;
+						closest = myPlayers[i].transform;
+						closestDistance = distance;
 					}
 				}
 			}
 		}
-		return gobj;
+		return closest;
 	}
 	
 	public Player ClosePlayer_sc(Transform orizinTrans)
 	{
-		Transform gobj = null;
+		Transform closest = null;
 		Player _player = null;
-		float disatce;
-		float temp = 50f;
+		float distance;
+		float closestDistance = 50f;
 		for(int i = 0; i < myPlayers.Count; i++)
 		{
 			if(myPlayers[i].gameObject.activeSelf)
@@ -230,16 +230,16 @@ public class PlayerManager : MonoBehaviour
 				_player = myPlayers[i].GetComponent<Player>();
 				if(_player.isLive == true)
 				{
-					disatce = Vector2.Distance(orizinTrans.transform.position, _player.transform.position);
-					if(disatce < temp)
+					distance = Vector2.Distance(orizinTrans.transform.position, _player.transform.position);
+					if(distance < closestDistance)
 					{
-						gobj = myPlayers[i].transform;
-						temp = disatce;
+						closest = myPlayers[i].transform;
+						closestDistance = distance;
 					}
 				}
 			}
 		}
-		return gobj != null ? gobj.GetComponent<Player>() : null;
+		return closest != null ? closest.GetComponent<Player>() : null;
 	}
 
 	/// <summary>
@@ -363,9 +363,9 @@ public class PlayerManager : MonoBehaviour
 		_player.StopAllCoroutines();
 		_player._shake.ShakeCamera(5,10,1f);
 		yield return new WaitForSeconds(1f);
-		GameObject playeDead = Singleton<GameManager>.Instance.pool_bundle.Get_PlayerDead();
-		playeDead.transform.position = _player.transform.position;
-		playeDead.transform.localScale = new Vector3(1f,1f,1f);
+		GameObject playerDead = Singleton<GameManager>.Instance.pool_bundle.Get_PlayerDead();
+		playerDead.transform.position = _player.transform.position;
+		playerDead.transform.localScale = new Vector3(1f,1f,1f);
 		Singleton<GameManager>.Instance.SoundManager.Play(Singleton<GameManager>.Instance.SoundManager.unit_dead,1f);
 		Singleton<GameManager>.Instance.GameOver();
 		yield return null;
@@ -486,7 +486,6 @@ public class PlayerManager : MonoBehaviour
 	public int GetCreateNeedMoney()
 	{
 		int count = 0;
-		int _value = 0;
 		int turn = 1;
 		foreach(Player p in myPlayers)
 		{
@@ -496,8 +495,7 @@ public class PlayerManager : MonoBehaviour
 				turn++;
 			}
 		}
-		_value = turn * 200;
-		return _value;
+		return turn * 200;
 	}
 	
 	/// <summary>
