@@ -302,13 +302,13 @@ public class BattleAction : MonoBehaviour
     {
         // Aims at a target derived from the enemy chosen near StartPos, and turns the bullet
         // toward it.
-        Transform RandEnemy = Singleton<GameManager>.Instance.EM.GetEnemyFromPlayer(StartPos);
+        Transform nearEnemy = Singleton<GameManager>.Instance.EM.GetEnemyFromPlayer(StartPos);
 
         GameObject Yellow = Singleton<GameManager>.Instance.pool_bundle.GetS_Yellow();
-        Transform _RandTarget = Singleton<GameManager>.Instance.EM.StraightAttack(RandEnemy.transform);
+        Transform _target = Singleton<GameManager>.Instance.EM.StraightAttack(nearEnemy.transform);
         Yellow.transform.position = StartPos;
         Yellow.transform.localScale = new Vector3(1, 1, 1);
-        Yellow.transform.localRotation = Singleton<GameManager>.Instance.Battle_Action.Angle(_RandTarget.position, StartPos);
+        Yellow.transform.localRotation = Singleton<GameManager>.Instance.Battle_Action.Angle(_target.position, StartPos);
 
         Skill skill = Yellow.GetComponent<Skill>();
 

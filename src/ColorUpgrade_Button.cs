@@ -19,10 +19,7 @@ public class ColorUpgrade_Button : MonoBehaviour {
 
 	public void buyPriceUp()
 	{
-		int a = 0;
-			a = 100;
-		
-		_buyPrice += a;
+		_buyPrice += 100;
 	}
 
 	/// <summary>

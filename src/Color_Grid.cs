@@ -37,8 +37,6 @@ public class Color_Grid : MonoBehaviour
     }
     public bool Save()
     {
-        bool isSave = false;
-
         for (int n = 0; n < PlayerNode.Count; n++)
         {
             // Every slot must have a player, dead ones included, since GetPlayer() is dereferenced
@@ -53,11 +51,10 @@ public class Color_Grid : MonoBehaviour
             }
         }
         // Always returns true.
-        return isSave = true;
+        return true;
     }
     public bool PrevSave()
     {
-        bool isSave = false;
         // The previous save is cleared first, so dead units are left out, not kept from before.
         Singleton<GameManager>.Instance.SL.prev_node_Save = string.Empty;
 
@@ -71,7 +68,7 @@ public class Color_Grid : MonoBehaviour
                 Singleton<GameManager>.Instance.save_Load.PrevNodeSave(n.ToString(), PlayerNode[n].GetPlayer().myColor.ToString(), save.ToString());
             }
         }
-        return isSave = true;
+        return true;
     }
     public Vector3 ColorPos(PlayerSlot _currentPlayerSlot)
     {

@@ -61,10 +61,10 @@ public class Player : MonoBehaviour
                 GameObject _obj = Singleton<GameManager>.Instance.pool_bundle.GetSoliderColor();
                 _obj.transform.position = transform.position;
                 _obj.transform.localScale = new Vector3(1, 1, 1);
-                SoldierColor _c = _obj.GetComponent<SoldierColor>();
-                _c._player = this;
-                _c.SetColor(myColor, new int[4]);
-                mySoldier.Add(_c);
+                SoldierColor _soldier = _obj.GetComponent<SoldierColor>();
+                _soldier._player = this;
+                _soldier.SetColor(myColor, new int[4]);
+                mySoldier.Add(_soldier);
             }
         }
     }

@@ -90,8 +90,7 @@ public class PlayerSlot : MonoBehaviour {
 	public Player GetPlayer()
 	{
 		// Reads from myPlayerObj, not the cached _player, so it throws while no object is held.
-		Player tempC = myPlayerObj.GetComponent<Player> ();
-		return tempC;
+		return myPlayerObj.GetComponent<Player> ();
 	}
 	/// <summary>
 	/// Gets the item.

@@ -121,9 +121,9 @@ public class RandomBox : MonoBehaviour {
 		Singleton<GameManager>.Instance.SL.SorketeUpgrade(color, _getCount);
 
 		// Pulses the interface entry for the won colour; the list must hold an entry at index 4.
-		TweenScale _Ts = Singleton<GameManager>.Instance._uiRoot.SorketViewList[index].GetComponent<TweenScale> ();
-		_Ts.ResetToBeginning ();
-		_Ts.enabled = true;
+		TweenScale _viewTs = Singleton<GameManager>.Instance._uiRoot.SorketViewList[index].GetComponent<TweenScale> ();
+		_viewTs.ResetToBeginning ();
+		_viewTs.enabled = true;
 		Singleton<GameManager> .Instance.SoundManager.BGMPlay (Singleton<GameManager> .Instance.SoundManager.InGameBGM);
 		this.gameObject.SetActive (false);
 		Singleton<GameManager>.Instance.touchEvent.enabled = true;

@@ -305,9 +305,7 @@ public class Save_Load : MonoBehaviour {
             // input and sets isSaveSuc.
             yield return new WaitUntil(() =>
             {
-                bool reselt = true;
-
-                if (Singleton<GameManager>.Instance.PM.color_Grid.Save() == reselt)
+                if (Singleton<GameManager>.Instance.PM.color_Grid.Save())
                 {
                     return true;
 
@@ -351,7 +349,6 @@ public class Save_Load : MonoBehaviour {
 
     IEnumerator E_PrevSave()
     {
-        bool reselt = true;
         // Cleared before the grid calls PrevNodeSave, which appends to a non-empty string and
         // would otherwise stack old units.
         prev_node_Save = string.Empty;
@@ -361,7 +358,7 @@ public class Save_Load : MonoBehaviour {
             yield return null;
             // Yielding the bool result only waits one frame, and the grid save itself runs
             // synchronously.
-            yield return Singleton<GameManager>.Instance.PM.color_Grid.PrevSave() == reselt;
+            yield return Singleton<GameManager>.Instance.PM.color_Grid.PrevSave();
             break;
         }
 
@@ -585,11 +582,10 @@ public class Save_Load : MonoBehaviour {
         {
             load = ObscuredPrefs.GetString(Shared.PlayerNode());
 
-            char split = '|';
             // Reads the string three fields at a time, e.g. "3|red|40|5|blue|20" gives units at
             // nodes 3 and 5; a field count that is not a multiple of three throws at i + 1 or i +
             // 2.
-            string[] splitLoad = load.Split(split);
+            string[] splitLoad = load.Split('|');
             for (int i = 0; i < splitLoad.Length; i = i + 3)
             {
                 string nodeNumber = splitLoad[i];
@@ -619,8 +615,7 @@ public class Save_Load : MonoBehaviour {
         {
             load = prev_node_Save;
 
-            char split = '|';
-            string[] splitLoad = load.Split(split);
+            string[] splitLoad = load.Split('|');
             for (int i = 0; i < splitLoad.Length; i = i + 3)
             {
                 string nodeNumber = splitLoad[i];
@@ -719,32 +714,32 @@ public class Save_Load : MonoBehaviour {
     /// </summary>
     public int SorketLv(GameManager.BulletColor color)
     {
-        int reselt = 0;
+        int result = 0;
         switch (color)
         {
 
             case GameManager.BulletColor.red:
 
-                reselt = ObscuredPrefs.GetInt(Shared.sorket_red(), 0);
+                result = ObscuredPrefs.GetInt(Shared.sorket_red(), 0);
                 break;
 
             case GameManager.BulletColor.yellow:
 
-                reselt = ObscuredPrefs.GetInt(Shared.sorket_yellow(), 0);
+                result = ObscuredPrefs.GetInt(Shared.sorket_yellow(), 0);
                 break;
 
             case GameManager.BulletColor.blue:
                 
-                reselt = ObscuredPrefs.GetInt(Shared.sorket_blue(), 0);
+                result = ObscuredPrefs.GetInt(Shared.sorket_blue(), 0);
                 break;
 
             case GameManager.BulletColor.green:
 
-                reselt = ObscuredPrefs.GetInt(Shared.sorket_green(), 0);
+                result = ObscuredPrefs.GetInt(Shared.sorket_green(), 0);
                 break;
         }
 
-        return reselt;
+        return result;
     }
 
 }

@@ -15,31 +15,26 @@ public static class Shared {
 	public static int layerCatch = LayerMask.NameToLayer("Water");
 	public static string Enemy()
 	{
-		string temp = "Enemy";
-		return temp;
+		return "Enemy";
 	}
 
 	#region Collider
 	public static string Player()
 	{
-		string temp = "Player";
-		return temp;
+		return "Player";
 	}
 	public static string DeadAnim()
 	{
-		string temp = "DeadAnim";
-		return temp;
+		return "DeadAnim";
 	}
 	public static string PlayerSearChingBox()
 	{
-		string temp = "PlayerSearchingBox";
-		return temp;
+		return "PlayerSearchingBox";
 	}
 	#endregion
 	public static string SoldierColor()
 	{
-		string temp = "SoldierColor";
-		return temp;
+		return "SoldierColor";
 	}
 	#region skill
 	/// <summary>
@@ -70,33 +65,28 @@ public static class Shared {
 	#region Effect
 	public static string EnemySoul()
 	{
-		string temp = "EnemySoul";
-		return temp;
+		return "EnemySoul";
 	}
 	#endregion
 
 	#region Target
 	public static string RedZone()
 	{
-		string temp = "RedZone";
-		return temp;
+		return "RedZone";
 	}
 	public static string GreenZone()
 	{
-		string temp = "GreenZone";
-		return temp;
+		return "GreenZone";
 	}
 	#endregion
 
 	public static string Lightining()
 	{
-		string temp = "Lightining";
-		return temp;
+		return "Lightining";
 	}
 	public static string Healing()
 	{
-		string temp = "Healing";
-		return temp;
+		return "Healing";
 	}
 	#region constant
 	/// <summary>
@@ -318,8 +308,7 @@ public static class Shared {
 		_r /= 255f;
 		_g /= 255f;
 		_b /= 255f;
-		Color temp = new Color (_r,_g,_b,1);
-		return temp;
+		return new Color (_r,_g,_b,1);
 	}
 
 	/// <summary>

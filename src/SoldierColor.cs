@@ -73,12 +73,12 @@ public class SoldierColor : MonoBehaviour {
 		while(isLive.Equals(true))
 		{
 			//Camera 밖으로 나갔을 떼
-			bool isRange = transform.localPosition.x > Singleton<GameManager>.Instance.GameCamera.pixelWidth * 0.5f ||
+			bool isOutOfRange = transform.localPosition.x > Singleton<GameManager>.Instance.GameCamera.pixelWidth * 0.5f ||
 				transform.localPosition.x < Singleton<GameManager>.Instance.GameCamera.pixelWidth * -0.5f ||
 					transform.localPosition.y > Singleton<GameManager>.Instance.GameCamera.pixelHeight * 0.5f ||
 						transform.localPosition.y < Singleton<GameManager>.Instance.GameCamera.pixelHeight * -0.5f;
 
-			if(isRange)
+			if(isOutOfRange)
 			{
 				if(_player != null)
 				{
@@ -201,8 +201,7 @@ public class SoldierColor : MonoBehaviour {
 		}
 		myColor = color;
 		ServeColor = _ServeColor;
-		Color _tempColor = Shared.GetColor(this.myColor);
-		_sprite.color = _tempColor;
+		_sprite.color = Shared.GetColor(this.myColor);
 		_sprite.spriteName = "Circle";
 		if(myColor == GameManager.BulletColor.yellow)
 		{

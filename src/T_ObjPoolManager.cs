@@ -46,7 +46,7 @@ public class T_ObjPoolManager : MonoBehaviour
 		// The pool root is created before the name is checked, so an unknown name leaves an empty
 		// root object behind.
 		GameObject poolRootObj = new GameObject(string.Format("{0}_Pool_{1}", objName, poolNum));
-		T_ObjPool newObjPoll = poolRootObj.AddComponent<T_ObjPool>();
+		T_ObjPool newObjPool = poolRootObj.AddComponent<T_ObjPool>();
         GameObject GameObj = null;
 
         // Later checks are separate ifs, so if two keys were equal the last match would win.
@@ -90,15 +90,15 @@ public class T_ObjPoolManager : MonoBehaviour
         if (GameObj == null)
             return null;
 
-        newObjPoll.ReayPool(GameObj, poolNum);
+        newObjPool.ReayPool(GameObj, poolNum);
 		// Registered only after filling, so a failed lookup is tried again on the next request.
-		ObjPoolMap.Add(objName, newObjPoll);
+		ObjPoolMap.Add(objName, newObjPool);
 		
 		poolRootObj.transform.parent = this.transform;
 		poolRootObj.transform.localPosition = Vector3.zero;
 		poolRootObj.transform.rotation = Quaternion.identity;
 		poolRootObj.transform.localScale = new Vector3(1, 1, 1);		
-		return newObjPoll;
+		return newObjPool;
 	}
 	public T_ObjPool GetPool(string objName)
 	{		

@@ -466,9 +466,7 @@ public class UI_root : MonoBehaviour {
         }
 
         // Both sides are cast to float so the ratio isn't truncated to 0 by integer division.
-        float i = ((float)currentHp) / ((float)Singleton<GameManager>.Instance.EM.BossMaxHp);
-
-        bossProgressBar.value = i;
+        bossProgressBar.value = ((float)currentHp) / ((float)Singleton<GameManager>.Instance.EM.BossMaxHp);
     }
 
 
@@ -606,10 +604,10 @@ public class UI_root : MonoBehaviour {
     public void NerfActive(GameManager.BulletColor color)
     {
         nerfIn.spriteName = Shared.GetColorSpriteName(color);
-        Vector2 _vec2 = Shared.GetColorSpriteSize(color);
+        Vector2 _size = Shared.GetColorSpriteSize(color);
 
-        nerfIn.width = (int)_vec2.x;
-        nerfIn.height = (int)_vec2.y;
+        nerfIn.width = (int)_size.x;
+        nerfIn.height = (int)_size.y;
 
         nerfObj.SetActive(true);
     }
