@@ -25,15 +25,14 @@ public class Blue_Ice : Skill {
     {
         range = 30f;
         this.levelCount = levelCount;
-        float _level = 0f;
-        _level = Singleton<GameManager>.Instance.PM.Get_Level(GameManager.BulletColor.blue) * 0.3f;
-        range += ((float)_level / 2);
+        float _level = Singleton<GameManager>.Instance.PM.Get_Level(GameManager.BulletColor.blue) * 0.3f;
+        range += _level / 2;
         _col.radius = range;
        
-		int redus = (int)(range * 3);
+		int size = (int)(range * 3);
 
-		_sprite.width = redus + 30;
-		_sprite.height = redus;
+		_sprite.width = size + 30;
+		_sprite.height = size;
 
         isOrizin = true;
     }

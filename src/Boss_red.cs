@@ -26,14 +26,13 @@ public class Boss_red : MonoBehaviour {
             _red.transform.localPosition = FirePos[j];
             _red.transform.localScale = new Vector3(1,1,1);
             float minSize = 20;
-            float _level = 0f;
             // Zone size is (20 + red level) times 3, e.g. level 5 gives 75.
-            _level = Singleton<GameManager>.Instance.PM.Get_Level(GameManager.BulletColor.red);
+            float _level = Singleton<GameManager>.Instance.PM.Get_Level(GameManager.BulletColor.red);
             minSize += _level;
-            int redus = (int)minSize*3;
+            int size = (int)minSize*3;
             UISprite _sprite = _red.GetComponent<UISprite>();
-            _sprite.width = redus;
-            _sprite.height = redus;
+            _sprite.width = size;
+            _sprite.height = size;
             // World positions are collected after the local placement so the souls fly to the real
             // zone spots.
             Explosion.Add(_red.transform.position);

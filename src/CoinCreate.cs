@@ -66,12 +66,12 @@ public class CoinCreate : MonoBehaviour {
 
         // The midpoint sits a third to half of the vertical distance toward the target, which
         // makes the path curve.
-        float repetitive = (endY - startY) / Random.Range(2f, 3f);
+        float offsetY = (endY - startY) / Random.Range(2f, 3f);
 
         Vector3[] paths = new Vector3[2];
         // Random.Range(min, max) returns min when min ≥ max, so a target left of the coin pins the
         // midpoint's x to startX + 0.5.
-        paths[0] = new Vector3(Random.Range(startX + 0.5f, endX - 0.5f), startY + repetitive, 0f);
+        paths[0] = new Vector3(Random.Range(startX + 0.5f, endX - 0.5f), startY + offsetY, 0f);
         paths[1] = _target.transform.position;
 
         Hashtable hash = new Hashtable();

@@ -43,8 +43,7 @@ public class Color_Boss : ColorNode
             return;
         }
         BossCircle.AddSoul();
-        int num = Random.Range(0, 100);
-        if (num < 60)
+        if (Random.Range(0, 100) < 60)
         {
             // The colour counts are read but not used in choosing the attack.
             int red = Singleton<GameManager>.Instance.PM.ColorCount(GameManager.BulletColor.red);

@@ -42,8 +42,8 @@ public class EnemyShip : MonoBehaviour
 					CreateTime += Time.deltaTime * 1f;
 					// A ratio of elapsed time to coolTime; reaching 1 means the cooldown is done.
 					// coolTime of 0 makes it spawn every frame.
-					float angleDegrees = CreateTime / coolTime;
-					if (angleDegrees >= 1f)
+					float ratio = CreateTime / coolTime;
+					if (ratio >= 1f)
 					{
 						CreateChildColor();
 						CreateTime = 0f;
@@ -97,7 +97,6 @@ public class EnemyShip : MonoBehaviour
 
 	public EnemyColor shotDistance()
 	{
-		EnemyColor t_ec = null;
-		return t_ec;
+		return null;
 	}
 }

@@ -29,16 +29,16 @@ public class GameObject_Alpha : MonoBehaviour {
     IEnumerator E_TweenAlpha()
     {
         float rateTime = 0;
-        bool isActive = false;
+        bool isDone = false;
         bool istoggle = false;
 
-        while(isActive.Equals(false))
+        while(isDone.Equals(false))
         {
             rateTime += Time.deltaTime * Singleton<GameManager>.Instance.GameSpeed;
 
             // Leaving play ends the loop on this frame, so the object turns off without the
             // fade-out.
-            if (Singleton<GameManager>.Instance.isPlay == false) { isActive = true; }
+            if (Singleton<GameManager>.Instance.isPlay == false) { isDone = true; }
 
             if (rateTime <= 3f)
             {
@@ -55,7 +55,7 @@ public class GameObject_Alpha : MonoBehaviour {
             else
             {
                 _panel.alpha -= 1f * Time.deltaTime;
-                if (_panel.alpha <= 0) { isActive = true; }
+                if (_panel.alpha <= 0) { isDone = true; }
             }
 
             yield return null;

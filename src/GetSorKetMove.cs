@@ -45,7 +45,7 @@ public class GetSorKetMove : MonoBehaviour {
 		float startX = this.transform.position.x;
 		float startY = this.transform.position.y;
 
-		float repetitive = (endY - startY) / Random.Range(2f, 3f);
+		float offsetY = (endY - startY) / Random.Range(2f, 3f);
 
 		Vector3[] paths = new Vector3[2];
 		paths[0] = TargetTrans.position;

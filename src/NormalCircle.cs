@@ -23,8 +23,7 @@ public class NormalCircle : MonoBehaviour
 		// Collider radius matches half the sprite width; the inner sprite is half size.
 		_col.radius = _sprite.width / 2;
 
-		Color _color = Shared.GetColor(myColor);
-		_sprite.color = _color;
+		_sprite.color = Shared.GetColor(myColor);
 
 		_childSprite.width = _sprite.width / 2;
 		_childSprite.height = _sprite.height / 2;

@@ -27,7 +27,7 @@ public class T_ObjPool : MonoBehaviour
         this.poolingObjs = new GameObject[this.poolNum];
         for (int n = 0; n < poolNum; n++)
         {
-            GameObject poolobj = (GameObject)GameObject.Instantiate(this.srcObj, Vector3.zero, Quaternion.identity);
+            GameObject poolobj = GameObject.Instantiate(this.srcObj, Vector3.zero, Quaternion.identity);
             poolobj.SetActive(false);
             poolobj.transform.parent = this.transform;
             this.poolingObjs[n] = poolobj;
@@ -55,7 +55,7 @@ public class T_ObjPool : MonoBehaviour
             }
         }
 
-        GameObject pooledObject = (GameObject)this.poolingObjs[this.activeCount];
+        GameObject pooledObject = this.poolingObjs[this.activeCount];
         pooledObject.SetActive(true);
         // Activating then deactivating still triggers OnEnable and OnDisable on the soul object.
         if(itemName == Shared.EnemySoul())

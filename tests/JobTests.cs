@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 1 of JOBS.md, the start; the other jobs' tests stand beside it by area.</summary>
+/// <summary>The start; the tests of the other areas stand beside it, one file by area.</summary>
 public class JobTests
 {
     [Fact]

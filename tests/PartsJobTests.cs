@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Jobs 11, 18-21 and 27 of JOBS.md: upgrades, shop, restore, leaderboard, links, effects and small parts.</summary>
+/// <summary>Upgrades, shop, restore, leaderboard, links, effects and small parts.</summary>
 public class PartsJobTests
 {
     /// <summary>Runs commands and returns what the program printed to standard output meanwhile.</summary>

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using BC = GameManager.BulletColor;
 
-/// <summary>Jobs 4, 7, 8, 15, 16, 17, 25 and 26 of JOBS.md: waves, losing, continuing, cure, boxes, bosses, lines and units on the board.</summary>
+/// <summary>Play: waves, losing, continuing, cure, boxes, bosses, lines and units on the board.</summary>
 public class PlayJobTests
 {
     static GameManager GM => Game.GM;

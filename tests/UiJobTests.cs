@@ -2,7 +2,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The title, the panels and the save: jobs 2, 3, 5, 6, 9, 10, 12, 13, 14, 22, 23, 24 of JOBS.md.</summary>
+/// <summary>The title, the panels and the save.</summary>
 public class UiJobTests
 {
     static UI_root UI => Game.GM._uiRoot;
