@@ -291,11 +291,11 @@ public class BattleAction : MonoBehaviour
         Skill skill = red.GetComponent<Skill>();
         if (serveType == false)
         {
-            skill.SKillAbility(plusLevel);
+            skill.SkillAbility(plusLevel);
         }
         else
         {
-            skill.SKillServe(count);
+            skill.SkillServe(count);
         }
     }
     public void S_Yellow(Vector3 StartPos, int count, bool serveType, int plusLevel)
@@ -314,11 +314,11 @@ public class BattleAction : MonoBehaviour
 
         if (serveType == false)
         {
-            skill.SKillAbility(plusLevel);
+            skill.SkillAbility(plusLevel);
         }
         else
         {
-            skill.SKillServe(count);
+            skill.SkillServe(count);
         }
     }
     public void S_Blue(Vector3 StartPos, int count, bool serveType, int plusLevel)
@@ -329,11 +329,11 @@ public class BattleAction : MonoBehaviour
         Skill skill = Blue.GetComponent<Skill>();
         if (serveType == false)
         {
-            skill.SKillAbility(plusLevel);
+            skill.SkillAbility(plusLevel);
         }
         else
         {
-            skill.SKillServe(count);
+            skill.SkillServe(count);
         }
     }
     public void S_Green(Vector3 StartPos, int count, bool serveType, int plusLevel)
@@ -344,11 +344,11 @@ public class BattleAction : MonoBehaviour
         Skill skill = Green.GetComponent<Skill>();
         if (serveType == false)
         {
-            skill.SKillAbility(plusLevel);
+            skill.SkillAbility(plusLevel);
         }
         else
         {
-            skill.SKillServe(count);
+            skill.SkillServe(count);
         }
     }
 
@@ -367,7 +367,7 @@ public class BattleAction : MonoBehaviour
         if (Singleton<GameManager>.Instance.SoundManager.isEffect)
         {
             AudioSource _aSource = Lightning.GetComponent<AudioSource>();
-            Singleton<GameManager>.Instance.SoundManager.EffefctSound(_aSource, 
+            Singleton<GameManager>.Instance.SoundManager.EffectSound(_aSource, 
                 Singleton<GameManager>.Instance.SoundManager.Yellow, 0.6f);
         }            
     }

@@ -14,14 +14,14 @@ public class Blue_Ice : Skill {
     {
         _col.enabled = true;
         StartCoroutine(E_ColSize());
-		Singleton<GameManager>.Instance.SoundManager.EffefctSound(_audioSource, Singleton<GameManager>.Instance.SoundManager.Blue, 0.6f);
+		Singleton<GameManager>.Instance.SoundManager.EffectSound(_audioSource, Singleton<GameManager>.Instance.SoundManager.Blue, 0.6f);
 
     }
     /// <summary>
     /// Range is 30 plus half of the blue level times 0.3, e.g. level 10 gives 31.5. The sprite is
     /// 3x range, so 94 by 124 (width +30).
     /// </summary>
-    public override void SKillAbility(int levelCount)
+    public override void SkillAbility(int levelCount)
     {
         range = 30f;
         this.levelCount = levelCount;
@@ -40,7 +40,7 @@ public class Blue_Ice : Skill {
     /// Size is 100 + 10 per grid count, e.g. 3 gives 130 for both the sprite and range. The
     /// collider radius is left as it was.
     /// </summary>
-    public override void SKillServe(int _gridCount) {
+    public override void SkillServe(int _gridCount) {
         range = 100f;
         range += _gridCount * 10;
 		_sprite.width = (int)range;

@@ -51,7 +51,7 @@ public class Boss_Ice : MonoBehaviour {
     /// Moves via one random midpoint to TargetTrans. The midpoint's y lies between a third and a
     /// half of the way up.
     /// </summary>
-    public void RecallMoveCoin()
+    public void MoveToTarget()
     {
 
         

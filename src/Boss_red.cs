@@ -44,7 +44,7 @@ public class Boss_red : MonoBehaviour {
             _redFire.TargetPos = Explosion[x];
             _red.transform.localScale = new Vector3(1, 1, 1);
             _red.SetActive(true);
-            _redFire.RecallMoveCoin();
+            _redFire.MoveToTarget();
         }
 
         gameObject.SetActive(false);

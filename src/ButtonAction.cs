@@ -77,7 +77,7 @@ public class ButtonAction : MonoBehaviour
             return;
         }
         //돈 마이너스 하고 돈 표시
-        Singleton<GameManager>.Instance.CoinNumberPulsStart(-ButtonColor._buyPrice);
+        Singleton<GameManager>.Instance.CoinNumberPlusStart(-ButtonColor._buyPrice);
 
         //해당 색상 강화 횟수 추가!?
         switch (ButtonColor.myColor)
@@ -137,7 +137,7 @@ public class ButtonAction : MonoBehaviour
     /// </summary>
     System.Collections.IEnumerator E_GameHome()
     {
-        Singleton<GameManager>.Instance.PM.LineColorGradeOFF(false); // 진행중이던 색 변환 끄기
+        Singleton<GameManager>.Instance.PM.LineColorGradeActive(false); // 진행중이던 색 변환 끄기
 
         Singleton<GameManager>.Instance.SL.Save();
 
@@ -188,7 +188,7 @@ public class ButtonAction : MonoBehaviour
             // Outside play the reset runs through E_HomeWait, which also swaps to the main window;
             // during play the player stays on the play screen.
             StartCoroutine(E_HomeWait(true));
-            Singleton<GameManager>.Instance.PM.LineColorGradeOFF(false);
+            Singleton<GameManager>.Instance.PM.LineColorGradeActive(false);
             ADManager.Instance.HideBanner();
         }
 
@@ -340,7 +340,7 @@ public class ButtonAction : MonoBehaviour
 
     void CureSuccess()
     {
-        Singleton<GameManager>.Instance.PM.PlyaerCure();
+        Singleton<GameManager>.Instance.PM.PlayerCure();
         Singleton<GameManager>.Instance._uiRoot.HealingObj.gameObject.SetActive(false);
 
     }

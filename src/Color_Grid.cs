@@ -121,7 +121,7 @@ public class Color_Grid : MonoBehaviour
         for(int n=0; n<LineCreates.Length; n++)
         {
             Color_LineCreate lineCreate = LineCreates[n].GetComponent<Color_LineCreate>();
-            lineCreate.HomeCancle();
+            lineCreate.HomeCancel();
         }
     }
 }

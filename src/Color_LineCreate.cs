@@ -59,16 +59,16 @@ public class Color_LineCreate : MonoBehaviour
     /// <summary>
     /// Clears every spawned soldier, then drains the line before returning to the idle check loop.
     /// </summary>
-    public	void HomeCancle() {
+    public	void HomeCancel() {
         StopAllCoroutines();
         AllDeadColor();
-        StartCoroutine(E_HomeCancle());
+        StartCoroutine(E_HomeCancel());
     }
 	/// <summary>
 	/// 홈으로 다시 초기화하는 코루틴
 	/// </summary>
 	/// <returns>The home cancle.</returns>
-	IEnumerator E_HomeCancle() {
+	IEnumerator E_HomeCancel() {
 		CircleObj.SetActive(false);
 		bool isOffWait = false;
 		LineUpSprite.fillAmount = 0f;
@@ -274,7 +274,7 @@ public class Color_LineCreate : MonoBehaviour
                         CircleObj.transform.localScale = new Vector2(1, 1);
 						CreateChildColor(DoubleColor);
 						rateTime = 0;
-						Singleton<GameManager>.Instance.SoundManager.EffefctSound(_audiosource, Singleton<GameManager>.Instance.SoundManager.doubleUnit,0.4f);
+						Singleton<GameManager>.Instance.SoundManager.EffectSound(_audiosource, Singleton<GameManager>.Instance.SoundManager.doubleUnit,0.4f);
                        
 						//시간이 지나면 색을 생성 해준다.
 					}
@@ -311,7 +311,7 @@ public class Color_LineCreate : MonoBehaviour
         _sprite.width = 50;
         _sprite.height = 50;
         Vector3 _pos;
-        GameObject soldierObj = Singleton<GameManager>.Instance.pool_bundle.GetSoliderColor();
+        GameObject soldierObj = Singleton<GameManager>.Instance.pool_bundle.GetSoldierColor();
         float randomX = UnityEngine.Random.Range(transform.position.x - 0.05f, transform.position.x + 0.05f);
         float randomY = UnityEngine.Random.Range(transform.position.y - 0.05f, transform.position.y + 0.05f);
         _pos = new Vector3(randomX, randomY, 0);

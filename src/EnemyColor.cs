@@ -6,7 +6,7 @@ using System.Collections.Generic;
 public class EnemyColor : MonoBehaviour
 {
     private CircleCollider2D _col;
-    private const float DefalutSpeed = 0.15f;
+    private const float DefaultSpeed = 0.15f;
     private int _hp;
     private int MaxSpriteSize;
     private int MinSpriteSize;
@@ -156,7 +156,7 @@ public class EnemyColor : MonoBehaviour
         // was inactive is applied.
         _childSprite.Invalidate(true);
         _col.radius = _childSprite.width / 2;
-        speed = DefalutSpeed;
+        speed = DefaultSpeed;
         isLive = true;
         // isLive must be true before the fight loop starts, or E_Fight would exit straight away.
         FightStart();
@@ -432,7 +432,7 @@ public class EnemyColor : MonoBehaviour
             if (hp > 0)
             {
                 StartCoroutine(E_poison());
-                poisonDamage = StartCoroutine(E_poisionDamage());
+                poisonDamage = StartCoroutine(E_poisonDamage());
             }
         }
     }
@@ -459,7 +459,7 @@ public class EnemyColor : MonoBehaviour
         }
     }
 
-    IEnumerator E_poisionDamage()
+    IEnumerator E_poisonDamage()
     {
         while (isPoison.Equals(true))
         {
@@ -514,7 +514,7 @@ public class EnemyColor : MonoBehaviour
     }
     #endregion
 
-    public int PurPleCritical()
+    public int PurpleCritical()
     {
         int damage = 0;
         int per = Random.Range(0, 100);

@@ -26,7 +26,7 @@ public class EnemyManager : MonoBehaviour
 	private float _loadingTime;
 	private float _CreateTime;
 
-	private bool doubleParttern;
+	private bool doublePattern;
 	private int _createIndexCount;
 	private int _enemyCreateCount;
 	private int _totalCount;
@@ -42,7 +42,7 @@ public class EnemyManager : MonoBehaviour
 	{
 		_StartTrans = GetComponentsInChildren<CreateEnemy_Way>();
 
-		doubleParttern = false;
+		doublePattern = false;
 	}
 
 	void Start()
@@ -302,7 +302,7 @@ public class EnemyManager : MonoBehaviour
 			// still on.
 			if (Singleton<GameManager>.Instance.isPlay == true)
 			{
-				BossEnemeyCreate();
+				BossEnemyCreate();
 
 				float _Time = 0f;
 				float _maxTime = 10f;
@@ -384,7 +384,7 @@ public class EnemyManager : MonoBehaviour
 	/// <summary>
 	/// 보스 생성
 	/// </summary>
-	void BossEnemeyCreate()
+	void BossEnemyCreate()
 	{
 		BossMaxHp = 0;
 

@@ -11,7 +11,7 @@ public class EnemySoul : MonoBehaviour
 	/// Starts at the boss and flies along a two-point path: a midpoint 1/2 to 1/3 of the way up in
 	/// Y with a random X, then TargetPos.
 	/// </summary>
-	public void RecallMoveCoin()
+	public void MoveToTarget()
 	{
 		this.transform.position = TargetTrans.transform.position;
 		float _TargetPosX = TargetPos.x;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Wave-clear panel: the reward and, with the coin booster, its bonus, filled by
-/// UI_root.GameCleareActive.
+/// UI_root.GameClearActive.
 /// </summary>
 public class GameClear : MonoBehaviour
 {

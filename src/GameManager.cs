@@ -166,7 +166,7 @@ public class GameManager : Singleton<GameManager>
     #region WaveProperty
     private int _wave;
     /// <summary>
-    /// Every write refreshes the wave and coin labels through ViewUpate.
+    /// Every write refreshes the wave and coin labels through ViewUpdate.
     /// </summary>
     public int wave
     {
@@ -177,7 +177,7 @@ public class GameManager : Singleton<GameManager>
         set
         {
             _wave = value;
-            ViewUpate();
+            ViewUpdate();
         }
     }
 
@@ -191,13 +191,13 @@ public class GameManager : Singleton<GameManager>
         set
         {
             _score = value;
-            ViewUpate();
+            ViewUpdate();
         }
     }
 
     private int _money;
     /// <summary>
-    /// Unlike wave and score, writing money does not refresh the label; callers run ViewUpate or
+    /// Unlike wave and score, writing money does not refresh the label; callers run ViewUpdate or
     /// the coin roll-up themselves.
     /// </summary>
     public int money
@@ -295,7 +295,7 @@ public class GameManager : Singleton<GameManager>
             isGameOver = false;
             PM.GameStart();
             EM.GameStart();
-            ViewUpate();
+            ViewUpdate();
             _UpgradeBox.UpgradeToggle();
             _playerTrans.UpgradeToggle();
             _uiRoot.PlayUIReset();
@@ -339,7 +339,7 @@ public class GameManager : Singleton<GameManager>
         isPlay = false;
         PM.PlayerClear();
         PM.wayPointTrans = null;
-        ViewclaerCheck();
+        ViewClearCheck();
         IsGameSpeedUp = false;
 
         StartCoroutine(E_ZoomOut());
@@ -356,7 +356,7 @@ public class GameManager : Singleton<GameManager>
         HealingCheck();
         if(isTutorial)
         {
-            tutprial();
+            tutorial();
         }
         Singleton<GameManager>.Instance.SoundManager.BGMPlay(Singleton<GameManager>.Instance.SoundManager.InGameBGM);
         Singleton<GameManager>.Instance._uiRoot.PlayUIReset();
@@ -469,7 +469,7 @@ public class GameManager : Singleton<GameManager>
     }
 
     //웨이브 / 골드  업데이트
-    public void ViewUpate()
+    public void ViewUpdate()
     {
         _uiRoot.wave_label.text = string.Format("[FFB300FF]WAVE[-] {0}", wave);
         _uiRoot.prive_label.text = getCommaPrice(money);
@@ -487,7 +487,7 @@ public class GameManager : Singleton<GameManager>
     /// Resets every EffectSpriteAnim under _TopLayer so effects from the finished wave do not carry
     /// over.
     /// </summary>
-    public void ViewclaerCheck()
+    public void ViewClearCheck()
     {
         EffectSpriteAnim[] allEffect = _TopLayer.GetComponentsInChildren<EffectSpriteAnim>();
 
@@ -549,14 +549,14 @@ public class GameManager : Singleton<GameManager>
     }
     #endregion
 
-    public void tutprial()
+    public void tutorial()
     {
-        StartCoroutine(E_tutprial());
+        StartCoroutine(E_tutorial());
     }
     /// <summary>
     /// Shows the hint only on wave 1, half a second after the clear.
     /// </summary>
-    IEnumerator E_tutprial()
+    IEnumerator E_tutorial()
     {
         yield return new WaitForSeconds(0.5f);
 
@@ -717,11 +717,11 @@ public class GameManager : Singleton<GameManager>
 
             _uiRoot.Reset();
 
-            SL.DeleteHoem();
+            SL.DeleteHome();
         }
         PM.Reset(true);
         EM.AllDestroyEnemy();
-        ViewUpate();
+        ViewUpdate();
         BA.ViewUpgrade();
         _uiRoot.ColorExplainViewUpdate();
         ActionUI();
@@ -749,7 +749,7 @@ public class GameManager : Singleton<GameManager>
 
         PM.Reset(false);
         EM.AllDestroyEnemy();
-        ViewUpate();
+        ViewUpdate();
         BA.ViewUpgrade();
         ActionUI();
         _GameOverObj.SetActive(false);
@@ -772,10 +772,10 @@ public class GameManager : Singleton<GameManager>
             booster = reward / 10;
         }
 
-        _uiRoot.GameCleareActive(reward, booster);
+        _uiRoot.GameClearActive(reward, booster);
 
         ClearCoinEffect(reward);
-        CoinNumberPulsStart(reward + booster);
+        CoinNumberPlusStart(reward + booster);
 
         _uiRoot.UpgradeCheck();
         Singleton<GameManager>.Instance.SoundManager.Play(Singleton<GameManager>.Instance.SoundManager.ui_getcoin, 0.7f);
@@ -801,7 +801,7 @@ public class GameManager : Singleton<GameManager>
     /// <summary>
     /// Money is updated at once and truncated to int; only the label counts up over about 0.5 s.
     /// </summary>
-    public void CoinNumberPulsStart(long _value)
+    public void CoinNumberPlusStart(long _value)
     {
         m_During = 0.5f;
         long prevMoney = Singleton<GameManager>.Instance.money;

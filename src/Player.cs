@@ -58,7 +58,7 @@ public class Player : MonoBehaviour
             if (rateTime >= Singleton<GameManager>.Instance.Battle_Action.ColorCoolTime(myColor))
             {
                 rateTime = 0f;
-                GameObject _obj = Singleton<GameManager>.Instance.pool_bundle.GetSoliderColor();
+                GameObject _obj = Singleton<GameManager>.Instance.pool_bundle.GetSoldierColor();
                 _obj.transform.position = transform.position;
                 _obj.transform.localScale = new Vector3(1, 1, 1);
                 SoldierColor _soldier = _obj.GetComponent<SoldierColor>();

@@ -130,7 +130,7 @@ public class PlayerManager : MonoBehaviour
 		}
 	}
 
-	public void LineColorGradeOFF(bool isactive)
+	public void LineColorGradeActive(bool isactive)
 	{
 		for(int i = 0; i < ColorLineList.Count; i++)
 		{
@@ -257,7 +257,7 @@ public class PlayerManager : MonoBehaviour
 	/// </summary>
 	public void GameStart()
 	{
-		LineColorGradeOFF(false);
+		LineColorGradeActive(false);
 		foreach(PlayerSlot p in myPlayerSlots)
 		{
 			p.GameStart ();
@@ -404,7 +404,7 @@ public class PlayerManager : MonoBehaviour
 	/// <summary>
 	/// Plyaers the cure.
 	/// </summary>
-	public void PlyaerCure()
+	public void PlayerCure()
 	{
 		foreach(Player p in myPlayers)
 		{
@@ -412,7 +412,7 @@ public class PlayerManager : MonoBehaviour
 			{
 				p.PlayerCure();
 				
-				GameObject healEff = Singleton<GameManager>.Instance.pool_bundle.Get_Heling();
+				GameObject healEff = Singleton<GameManager>.Instance.pool_bundle.Get_Healing();
 				healEff.transform.position = p.transform.position;
 				healEff.transform.localScale = new Vector3(1f,1f,1f);
 			}

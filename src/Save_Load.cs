@@ -20,7 +20,7 @@ public class Save_Load : MonoBehaviour {
     public string prev_node_Save;
     /// <summary>
     /// Set once a checkpoint has been restored; while true, PrevWaveSave takes no new checkpoint,
-    /// and DeleteHoem clears it.
+    /// and DeleteHome clears it.
     /// </summary>
     public bool prev_save;
 
@@ -239,7 +239,7 @@ public class Save_Load : MonoBehaviour {
 
         // load
         Singleton<GameManager>.Instance._uiRoot.UpgradeLoad();
-        Singleton<GameManager>.Instance.ViewUpate();
+        Singleton<GameManager>.Instance.ViewUpdate();
         Singleton<GameManager>.Instance._uiRoot.UpgradeCheck();
     }
 
@@ -369,7 +369,7 @@ public class Save_Load : MonoBehaviour {
 
     /// <summary>
     /// Rolls back to the checkpoint and marks it used, so the next PrevWaveSave is skipped until
-    /// DeleteHoem clears the flag.
+    /// DeleteHome clears the flag.
     /// </summary>
     public void PrevLoad()
     {
@@ -399,7 +399,7 @@ public class Save_Load : MonoBehaviour {
 
         // load
         Singleton<GameManager>.Instance._uiRoot.UpgradeLoad();
-        Singleton<GameManager>.Instance.ViewUpate();
+        Singleton<GameManager>.Instance.ViewUpdate();
         Singleton<GameManager>.Instance._uiRoot.UpgradeCheck();
 
         // effect
@@ -467,7 +467,7 @@ public class Save_Load : MonoBehaviour {
 
         // load
         Singleton<GameManager>.Instance._uiRoot.UpgradeLoad();
-        Singleton<GameManager>.Instance.ViewUpate();
+        Singleton<GameManager>.Instance.ViewUpdate();
         Singleton<GameManager>.Instance._uiRoot.UpgradeCheck();
 
         // effect
@@ -518,7 +518,7 @@ public class Save_Load : MonoBehaviour {
     /// Wipes saved progress (wave, money, colour levels, units) and any checkpoint; purchases,
     /// socket levels, sound and tutorial count are kept.
     /// </summary>
-    public void DeleteHoem()
+    public void DeleteHome()
     {
         // wave, money
         if (ObscuredPrefs.HasKey( Shared.Wave_Lv()))
@@ -662,7 +662,7 @@ public class Save_Load : MonoBehaviour {
     }
 
     /// <summary>
-    /// Socket levels add up across calls and are kept apart from the main save, so DeleteHoem never
+    /// Socket levels add up across calls and are kept apart from the main save, so DeleteHome never
     /// resets them.
     /// </summary>
     public void SorketeUpgrade(GameManager.BulletColor color, int plusLv)

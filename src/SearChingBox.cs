@@ -236,7 +236,7 @@ public class SearChingBox : MonoBehaviour {
 		{
 			if(this._myPlayer.myColor == _CloseSearchBoxList[i]._Player.myColor)
 			{
-				_count = _CloseSearchBoxList[i].SecendChangeCheckColor(_count, _scb);
+				_count = _CloseSearchBoxList[i].SecondChangeCheckColor(_count, _scb);
 			}
 		}
 		
@@ -250,7 +250,7 @@ public class SearChingBox : MonoBehaviour {
 	/// <returns>The secend check color.</returns>
 	/// <param name="CurrentCount">Current count.</param>
 	/// <param name="_scb">Scb.</param>
-	public int SecendChangeCheckColor(int CurrentCount,SearChingBox _scb)
+	public int SecondChangeCheckColor(int CurrentCount,SearChingBox _scb)
 	{
 		int _count = CurrentCount;
 		for(int i = 0; i < _CloseSearchBoxList.Count; i++)

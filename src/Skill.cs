@@ -33,14 +33,14 @@ public class Skill : MonoBehaviour
         {
             clip = Singleton<GameManager>.Instance.SoundManager.Green;
         }
-        Singleton<GameManager>.Instance.SoundManager.EffefctSound(_audioSource, clip, 0.6f);
+        Singleton<GameManager>.Instance.SoundManager.EffectSound(_audioSource, clip, 0.6f);
         StartCoroutine(E_ColSize());
     }
 
     /// <summary>
     /// Cast from a unit: hits at the level it is given.
     /// </summary>
-    public virtual void SKillAbility(int levelCount)
+    public virtual void SkillAbility(int levelCount)
     {
         this.levelCount = levelCount;
         isOrizin = true;
@@ -49,7 +49,7 @@ public class Skill : MonoBehaviour
     /// <summary>
     /// Cast from a cluster of gridCount units.
     /// </summary>
-    public virtual void SKillServe(int _gridCount)
+    public virtual void SkillServe(int _gridCount)
     {
         gridCount = _gridCount;
         isOrizin = false;

@@ -17,7 +17,7 @@ public class SoldierColor : MonoBehaviour {
 	const float maxDistance = 0.09f;
 	public float hp = 0f;
 	public float speed = 0;
-	const float defalutSpeed = 0.15f;
+	const float defaultSpeed = 0.15f;
 	const float yellowSpeed = 0.05f;
 	public bool isLive = false;
 	public bool isFight = false;
@@ -209,7 +209,7 @@ public class SoldierColor : MonoBehaviour {
 			this.speed = 0.2f + (Singleton<GameManager>.Instance.PM.yellow_lv * 0.01f);
 		}else
 		{
-			this.speed = defalutSpeed;
+			this.speed = defaultSpeed;
 		}
 
 		this.transform.localScale = new Vector2(1f, 1f);
@@ -257,7 +257,7 @@ public class SoldierColor : MonoBehaviour {
 			speed = 0.2f;
 		}else
 		{
-			speed = defalutSpeed;
+			speed = defaultSpeed;
 		}
 	}
 

@@ -42,7 +42,7 @@ public class SoundManager : MonoBehaviour {
 		}
 	}
 
-	public void EffefctSound(AudioSource _audio,AudioClip _clip, float _volume)
+	public void EffectSound(AudioSource _audio,AudioClip _clip, float _volume)
 	{
 		if (isEffect) {
 			_audio.volume = _volume;

@@ -19,7 +19,7 @@ public class T_GameManager : MonoBehaviour
     /// PoolList index 1 must be the soldier entry; indices 2 and 3 below must be Straight and the
     /// death effect, or the wrong pool is fetched.
     /// </summary>
-    public GameObject GetSoliderColor()
+    public GameObject GetSoldierColor()
     {        
         // GetPool builds the pool on first use, so the first call pays for instantiating the whole
         // pool.
@@ -110,7 +110,7 @@ public class T_GameManager : MonoBehaviour
         Lightining.layer = Shared.layerInGame;
         return Lightining;
     }
-    public GameObject Get_Heling()
+    public GameObject Get_Healing()
     {
         objpool = T_ObjPoolManager.Instance.GetPool(Shared.Healing());
         GameObject healing = objpool.NewActive(Shared.Healing());

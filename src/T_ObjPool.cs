@@ -20,7 +20,7 @@ public class T_ObjPool : MonoBehaviour
     /// Each call instantiates poolNum fresh copies under this object and replaces the previous
     /// array.
     /// </summary>
-    public void ReayPool(GameObject srcObj, int poolNum)
+    public void ReadyPool(GameObject srcObj, int poolNum)
     {       
         this.srcObj = srcObj;
         this.poolNum = poolNum;

@@ -31,7 +31,7 @@ public class T_ObjPoolManager : MonoBehaviour
 		sInstance = this;
 	}
 	Dictionary<string, T_ObjPool> ObjPoolMap = new Dictionary<string, T_ObjPool>();
-	private int DefalutPoolNum = 100;	
+	private int DefaultPoolNum = 100;	
 	/// <summary>
 	/// An existing pool is returned as is, and a different poolNum is then ignored.
 	/// </summary>
@@ -90,7 +90,7 @@ public class T_ObjPoolManager : MonoBehaviour
         if (GameObj == null)
             return null;
 
-        newObjPool.ReayPool(GameObj, poolNum);
+        newObjPool.ReadyPool(GameObj, poolNum);
 		// Registered only after filling, so a failed lookup is tried again on the next request.
 		ObjPoolMap.Add(objName, newObjPool);
 		
@@ -104,6 +104,6 @@ public class T_ObjPoolManager : MonoBehaviour
 	{		
 		if(ObjPoolMap.ContainsKey(objName))	
 			return ObjPoolMap[objName];
-		return ReadyPool(objName, DefalutPoolNum); 
+		return ReadyPool(objName, DefaultPoolNum); 
 	}	
 }

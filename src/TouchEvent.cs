@@ -144,7 +144,7 @@ public class TouchEvent : MonoBehaviour
             button.GetComponent<ShakeEvent>().ShakeCamera(0.3f, 2f, 1);
             return;
         }
-        Singleton<GameManager>.Instance.CoinNumberPulsStart(-price);
+        Singleton<GameManager>.Instance.CoinNumberPlusStart(-price);
         if (button == colorGrid.CreateObj)
         {
             _openSlot.SetPlayer(_selectColor);

@@ -113,7 +113,7 @@ public class UI_root : MonoBehaviour {
 
             if (Singleton<GameManager>.Instance.isTutorial)
             {
-                Singleton<GameManager>.Instance.tutprial();
+                Singleton<GameManager>.Instance.tutorial();
             }
         }
 
@@ -237,7 +237,7 @@ public class UI_root : MonoBehaviour {
         Singleton<GameManager>.Instance.touchEvent.enabled = true;
         if(Singleton<GameManager>.Instance.isTutorial)
         {
-            Singleton<GameManager>.Instance.tutprial();
+            Singleton<GameManager>.Instance.tutorial();
         }
         howtoPlayObj.SetActive(false);
     }
@@ -326,7 +326,7 @@ public class UI_root : MonoBehaviour {
 
     public void PlayerWarning()
     {
-        StartCoroutine(E_PLayerWarning());
+        StartCoroutine(E_PlayerWarning());
     }
 
     /// <summary>
@@ -334,7 +334,7 @@ public class UI_root : MonoBehaviour {
     /// by GameSpeed, so at speed 2 the flash comes about every 1.5 real seconds. Stops once isPlay
     /// is false.
     /// </summary>
-    IEnumerator E_PLayerWarning()
+    IEnumerator E_PlayerWarning()
     {
         float rateTime = 0f;
         while (Singleton<GameManager>.Instance.isPlay.Equals(true))
@@ -362,7 +362,7 @@ public class UI_root : MonoBehaviour {
     /// <summary>
     /// A booster above zero also fills the bonus label; otherwise only the base money is shown.
     /// </summary>
-    public void GameCleareActive(int _money, int booster)
+    public void GameClearActive(int _money, int booster)
     {
         gameClear_sc.gameObject.SetActive(true);
         if (booster > 0)
