@@ -15,8 +15,8 @@ public class Boss_red : MonoBehaviour {
         List<Vector3> Explosion = new List<Vector3>();
         // Random.Range is evaluated again on every check, so the count is not a uniform 10 to 29.
         for (int i = 0; i < Random.Range(10,30);i++) {
-            float _randomX = (float)Random.Range(-300,300);
-            float _randomY =  (float)Random.Range(-300, 300);
+            float _randomX = Random.Range(-300,300);
+            float _randomY =  Random.Range(-300, 300);
             Vector3 fPosition = new Vector3(_randomX, _randomY);
             FirePos.Add(fPosition);
         }

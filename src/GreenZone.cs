@@ -26,7 +26,7 @@ public class GreenZone : MonoBehaviour {
 
             // Radius follows the sprite each frame. The width is halved as an int, so odd widths
             // round down.
-            col.radius = (float)(_sprite.width / 2);
+            col.radius = _sprite.width / 2;
             rateTime += Time.deltaTime * Singleton<GameManager>.Instance.GameSpeed;
             SkillActiveTime += Time.deltaTime * Singleton<GameManager>.Instance.GameSpeed * 3f;
             if (SkillActiveTime > 1)
